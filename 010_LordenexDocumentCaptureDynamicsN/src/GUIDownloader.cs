@@ -1,0 +1,106 @@
+using Ionic.Zip;
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Net;
+using System.Windows.Forms;
+namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
+{
+	public static class GUIDownloader
+	{
+		private static WebClient client = new WebClient();
+		private static ProgressForm progress;
+		private static ZipFile zip;
+		private static string targetFolder;
+		private static string tempPath;
+		public static bool Completed = false;
+
+		public static bool DownloadAndUnzip(string url, string downloadToFolder)
+		{
+			try
+			{
+				Completed = false;
+				tempPath = String.Format("{0}.{1}", Path.GetTempFileName(), "zip");
+				targetFolder = downloadToFolder;
+
+				client.DownloadProgressChanged += Client_DownloadProgressChanged;
+				client.DownloadFileCompleted += Client_DownloadFileCompleted;
+				client.DownloadFileAsync(new Uri(url), tempPath);
+
+				progress = new ProgressForm();
+				progress.StartPosition = FormStartPosition.CenterParent;
+				progress.SetCaption(String.Format("Downloading"));
+				progress.SetProgess(0);
+				progress.FormClosed += Progress_FormClosed;
+				progress.ShowDialog();
+
+				return Completed;
+			}
+			catch
+			{
+				if (progress != null)
+					progress.Close();
+				return false;
+			}
+		}
+
+		private static void UnzipFile(string zipFilePath, string outDirectory)
+		{
+			try
+			{
+				progress.SetCaption(String.Format("Extracting"));
+				progress.SetProgess(0);
+				zip = ZipFile.Read(zipFilePath);
+				zip.ExtractProgress += Zip_ExtractProgress;
+				zip.ExtractAll(outDirectory, ExtractExistingFileAction.OverwriteSilently);
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(e.Message, "File extraction failed", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				progress.Close();
+			}
+		}
+
+		private static void Zip_ExtractProgress(object sender, ExtractProgressEventArgs e)
+		{
+			double p = 0;
+			switch (e.EventType)
+			{
+				case ZipProgressEventType.Extracting_AfterExtractEntry:
+					double x = e.EntriesExtracted;
+					double y = e.EntriesTotal;
+					p = Math.Round((x / y) * 100);
+					progress.SetProgess((int)p);
+					break;
+				case ZipProgressEventType.Extracting_AfterExtractAll:
+					Completed = true;
+					progress.Close();
+					break;
+			}
+		}
+
+		private static void Progress_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			client.CancelAsync();
+		}
+
+		private static void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+		{
+			if (e.Error == null)
+				UnzipFile(tempPath, targetFolder);
+			else
+			{
+				progress.SetProgess(100);
+				progress.SetCaption(e.Error.Message);
+			}
+		}
+
+		private static void Client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
+		{
+			var p = double.Parse(e.BytesReceived.ToString());
+			var s = double.Parse(e.TotalBytesToReceive.ToString());
+			double x = Math.Round((p / s) * 100);
+			progress.SetProgess((int)x);
+		}
+	}
+}
