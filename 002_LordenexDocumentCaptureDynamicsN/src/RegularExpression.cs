@@ -18,9 +18,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         {
             try
             {
-                // The case flag is not used here: the match always ignores case. It returns an
-                // empty string when nothing matches or the pattern is invalid.
-                return Regex.Match(value, pattern, RegexOptions.IgnoreCase).Value;
+                // It returns an empty string when nothing matches or the pattern is invalid.
+                return Regex.Match(value, pattern, ignoreCare ? RegexOptions.IgnoreCase : RegexOptions.None).Value;
             }
             catch
             {

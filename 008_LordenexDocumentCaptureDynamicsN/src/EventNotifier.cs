@@ -68,6 +68,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
                         m_socket = new MessageBusSocket(value);
                         m_socket.OnMessageReceived += socket_OnMessageReceived;
+                        // The viewer's NotifyListner messages for this channel reach the page too.
+                        MessageBridge.Bridge.Instance.OnMessageReceived += (sender, channel, type, message) => { if (channel == value) socket_OnMessageReceived(type, message); };
                         // Tells the page through the normal event path that the channel is joined
                         // and messages can now be sent.
                         socket_OnMessageReceived(0, "SOCKETREADY");
