@@ -1,6 +1,7 @@
 using Microsoft.Dynamics.Framework.UI;
 using Microsoft.Dynamics.Framework.UI.Windows;
 using Microsoft.Dynamics.Framework.UI.WinForms;
+using Microsoft.Dynamics.Framework.UI.WinForms.Controls;
 using System;
 using System.Windows.Forms;
 
@@ -41,6 +42,22 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
             else
                 lastSelectedRow = e.NewValue;
 
+        }
+
+        /// <summary>
+        /// The grid view of the form's first control, or null where that is no grid.
+        /// </summary>
+        internal static BusinessGridView TryGetBusinessGridView(LogicalForm logicalForm)
+        {
+            try
+            {
+                BusinessGrid grid = WindowManagement.LookupLogicalForm(logicalForm).Controls[0].NativeControl as BusinessGrid;
+                return grid == null ? null : grid.DataGrid;
+            }
+            catch
+            {
+                return null;
+            }
         }
 
         private static void F_ActiveControlChanged(object sender, Microsoft.Dynamics.Framework.UI.ActiveControlChangedEventArgs e)
