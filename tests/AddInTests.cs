@@ -24,8 +24,13 @@ namespace DocumentCapture.Tests
     /// </summary>
     public class AddInTests : IDisposable
     {
-        private readonly Form page = new Form();
         private readonly List<string> events = new List<string>();
+        private Form page;
+
+        public AddInTests()
+        {
+            WindowThread.Run(() => page = new Form());
+        }
 
         private Control Host(WinFormsControlAddInBase addIn)
         {
@@ -44,38 +49,44 @@ namespace DocumentCapture.Tests
         [Fact]
         public void MatchInfoBarShowsTheCaptionsAndValuesOfSetInfo()
         {
-            MatchInfoBar bar = new MatchInfoBar();
-            Control panel = Host(bar);
+            WindowThread.Run(() =>
+            {
+                MatchInfoBar bar = new MatchInfoBar();
+                Control panel = Host(bar);
 
-            bar.Value = "<Message><Command><Name>SetInfo</Name><Parameters><orderNoCaption>Order No.</orderNoCaption><orderNoValue>PO-1</orderNoValue>"
-                + "<amountToMatchCaption>To match</amountToMatchCaption><amountToMatchValue>100.00</amountToMatchValue><matchedAmountCaption>Matched</matchedAmountCaption>"
-                + "<matchedAmountValue>60.00</matchedAmountValue><matchDiffAmountCaption>Difference</matchDiffAmountCaption><matchDiffAmountValue>40.00</matchDiffAmountValue></Parameters></Command></Message>";
+                bar.Value = "<Message><Command><Name>SetInfo</Name><Parameters><orderNoCaption>Order No.</orderNoCaption><orderNoValue>PO-1</orderNoValue>"
+                    + "<amountToMatchCaption>To match</amountToMatchCaption><amountToMatchValue>100.00</amountToMatchValue><matchedAmountCaption>Matched</matchedAmountCaption>"
+                    + "<matchedAmountValue>60.00</matchedAmountValue><matchDiffAmountCaption>Difference</matchDiffAmountCaption><matchDiffAmountValue>40.00</matchDiffAmountValue></Parameters></Command></Message>";
 
-            Assert.Equal(new[] { "Order No.", "PO-1", "To match", "100.00", "Matched", "60.00", "Difference", "40.00" },
-                panel.Controls.Cast<Control>().Select(c => c.Text));
+                Assert.Equal(new[] { "Order No.", "PO-1", "To match", "100.00", "Matched", "60.00", "Difference", "40.00" },
+                    panel.Controls.Cast<Control>().Select(c => c.Text));
+            });
         }
 
         [Fact]
         public void RadioButtonTakesItsCaptionAndValueAndReportsReadinessAndAPick()
         {
-            Dalrodex.DocumentCapture.Dynamics.Nav.Controls.RadioButton addIn = new Dalrodex.DocumentCapture.Dynamics.Nav.Controls.RadioButton();
-            RadioButtonControl radio = (RadioButtonControl)Host(addIn);
+            WindowThread.Run(() =>
+            {
+                Dalrodex.DocumentCapture.Dynamics.Nav.Controls.RadioButton addIn = new Dalrodex.DocumentCapture.Dynamics.Nav.Controls.RadioButton();
+                RadioButtonControl radio = (RadioButtonControl)Host(addIn);
 
-            addIn.Value = "<Message><Command><Name>SetCaption</Name><Parameters><Caption>Purchase</Caption><CaptionBold>true</CaptionBold></Parameters></Command>"
-                + "<Command><Name>SetValue</Name><Parameters><Value>true</Value></Parameters></Command></Message>";
-            Assert.Equal("Purchase", radio.Text);
-            Assert.True(radio.Font.Bold);
-            Assert.True(radio.Checked);
-            Assert.Empty(events);
+                addIn.Value = "<Message><Command><Name>SetCaption</Name><Parameters><Caption>Purchase</Caption><CaptionBold>true</CaptionBold></Parameters></Command>"
+                    + "<Command><Name>SetValue</Name><Parameters><Value>true</Value></Parameters></Command></Message>";
+                Assert.Equal("Purchase", radio.Text);
+                Assert.True(radio.Font.Bold);
+                Assert.True(radio.Checked);
+                Assert.Empty(events);
 
-            page.Show();
-            Assert.Equal(new[] { "0:" }, events);
+                page.Show();
+                Assert.Equal(new[] { "0:" }, events);
 
-            addIn.Value = "<Message><Command><Name>SetValue</Name><Parameters><Value>false</Value></Parameters></Command></Message>";
-            Assert.False(radio.Checked);
-            radio.PerformClick();
-            Assert.True(radio.Checked);
-            Assert.Equal(new[] { "0:", "1:" }, events);
+                addIn.Value = "<Message><Command><Name>SetValue</Name><Parameters><Value>false</Value></Parameters></Command></Message>";
+                Assert.False(radio.Checked);
+                radio.PerformClick();
+                Assert.True(radio.Checked);
+                Assert.Equal(new[] { "0:", "1:" }, events);
+            });
         }
 
         [Theory]
@@ -141,25 +152,28 @@ namespace DocumentCapture.Tests
         [Fact]
         public void PageHandleReportsTheActiveRecordOfASubpage()
         {
-            LogicalForm root = new LogicalForm("Purchase Invoice", new NavBindingManager { TableId = 38 });
-            LogicalForm lines = new LogicalForm("Lines", new NavBindingManager { TableId = 39 });
-            root.ChildForms.Add(lines);
-            WindowManagement.Open(page, new CardFormAdapter(root));
-            LogicalControl quantity = new LogicalControl { Name = "Quantity", ColumnBinder = new ColumnBinder { Name = "15" } };
-            LogicalControl description = new LogicalControl { Name = "Description", ColumnBinder = new ColumnBinder { Name = "Description" } };
+            WindowThread.Run(() =>
+            {
+                LogicalForm root = new LogicalForm("Purchase Invoice", new NavBindingManager { TableId = 38 });
+                LogicalForm lines = new LogicalForm("Lines", new NavBindingManager { TableId = 39 });
+                root.ChildForms.Add(lines);
+                WindowManagement.Open(page, new CardFormAdapter(root));
+                LogicalControl quantity = new LogicalControl { Name = "Quantity", ColumnBinder = new ColumnBinder { Name = "15" } };
+                LogicalControl description = new LogicalControl { Name = "Description", ColumnBinder = new ColumnBinder { Name = "Description" } };
 
-            Host(new PageHandle());
-            lines.MoveTo(Row("PI-1", 10000), quantity);
-            lines.MoveTo(Row("PI-1", 20000), quantity);
-            lines.MoveTo(lines.BindingManager.CurrentRow, description);
+                Host(new PageHandle());
+                lines.MoveTo(Row("PI-1", 10000), quantity);
+                lines.MoveTo(Row("PI-1", 20000), quantity);
+                lines.MoveTo(lines.BindingManager.CurrentRow, description);
 
-            Assert.Equal(2, events.Count);
-            XmlDocument record = new XmlDocument();
-            record.LoadXml(events[1].Substring(2));
-            Assert.Equal("ActiveRecordChanged", CommandOf(events[1].Substring(2)));
-            Assert.Equal("Lines", record.SelectSingleNode("/root/ActivePageName").InnerText);
-            Assert.Equal("Field3=0(PI-1),Field4=0(20000),Field9=0({a1})", record.SelectSingleNode("/root/ActiveRecordPosition").InnerText);
-            Assert.Equal("39", record.SelectSingleNode("/root/ActiveTableID").InnerText);
+                Assert.Equal(2, events.Count);
+                XmlDocument record = new XmlDocument();
+                record.LoadXml(events[1].Substring(2));
+                Assert.Equal("ActiveRecordChanged", CommandOf(events[1].Substring(2)));
+                Assert.Equal("Lines", record.SelectSingleNode("/root/ActivePageName").InnerText);
+                Assert.Equal("Field3=0(PI-1),Field4=0(20000),Field9=0({a1})", record.SelectSingleNode("/root/ActiveRecordPosition").InnerText);
+                Assert.Equal("39", record.SelectSingleNode("/root/ActiveTableID").InnerText);
+            });
         }
 
         private static NavRowEntry Row(string documentNo, int lineNo)
@@ -173,7 +187,7 @@ namespace DocumentCapture.Tests
 
         public void Dispose()
         {
-            page.Dispose();
+            WindowThread.Run(page.Dispose);
         }
     }
 }
