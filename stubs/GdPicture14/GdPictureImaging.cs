@@ -252,7 +252,7 @@ namespace GdPicture14
             // LibTiff packs pixels as ABGR, a bitmap as ARGB: red and blue change places.
             for (int i = 0; i < raster.Length; i++)
             {
-                int p = raster[i];
+                uint p = (uint)raster[i];
                 raster[i] = (int)((p & 0xFF00FF00) | ((p & 0xFF) << 16) | ((p >> 16) & 0xFF));
             }
 
