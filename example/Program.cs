@@ -145,8 +145,9 @@ namespace Example
         /// </summary>
         private static WinFormsControlAddInBase FindAddIn(string name)
         {
-            Type[] types = typeof(MatchInfoBar).Assembly.GetTypes().Where(t =>
-                t.FullName == name || t.GetCustomAttributes<ControlAddInExportAttribute>().Any(a => a.Name == name)).ToArray();
+            Type[] types = typeof(MatchInfoBar).Assembly.GetTypes().Where(t => t.FullName == name).ToArray();
+            if (types.Length == 0)
+                types = typeof(MatchInfoBar).Assembly.GetTypes().Where(t => t.GetCustomAttributes<ControlAddInExportAttribute>().Any(a => a.Name == name)).ToArray();
             if (types.Length != 1)
                 throw new ArgumentException(types.Length == 0 ? "No add-in is named " + name : name + " names several classes; give the full name of one: "
                     + string.Join(", ", types.Select(t => t.FullName)));

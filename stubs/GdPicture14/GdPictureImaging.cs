@@ -1,3 +1,5 @@
+// Part of the stand-in for the GdPicture14 imaging library: images by handle, TIFF pages read
+// and written through LibTiff.NET.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,5 @@
+// Part of the stand-in for the GdPicture14 imaging library: PDF documents through PDFsharp; a
+// page is rendered as a blank page of its size, since rendering is a renderer's work.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
