@@ -25,15 +25,29 @@ namespace DocumentCapture.Tests
                 .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
         }
 
-        [Fact]
-        public void InstallRunsTheSetupOfTheChosenClientVersion()
+        private static void Check(Form form, string buttonName, bool check)
+        {
+            Control button = form.Controls.Find(buttonName, true).Single();
+            button.GetType().GetProperty("Checked").SetValue(button, check);
+        }
+
+        private static bool Shows(Form form, string controlName)
+        {
+            return form.Controls.Find(controlName, true).Single().Visible;
+        }
+
+        /// <summary>
+        /// Puts a setup program that notes its arguments in a folder beside the installer, lets
+        /// the user pick in the main window and INSTALL, and gives back the arguments it ran with.
+        /// </summary>
+        private static string Install(string setupFolder, string setupName, Action<SetupForm> choose)
         {
             string programFolder = null;
             WindowThread.Run(() => programFolder = Path.GetDirectoryName(Application.ExecutablePath));
-            string setupFolder = Path.Combine(programFolder, "Client", "RTC 2018", "Components");
-            Directory.CreateDirectory(setupFolder);
-            File.WriteAllText(Path.Combine(setupFolder, "setup.exe"), "#!/bin/sh\necho \"$@\" > arguments.txt\n");
-            Process.Start("chmod", "+x \"" + Path.Combine(setupFolder, "setup.exe") + "\"").WaitForExit();
+            string folder = Path.Combine(programFolder, setupFolder);
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, setupName), "#!/bin/sh\necho \"$@\" > arguments.txt\n");
+            Process.Start("chmod", "+x \"" + Path.Combine(folder, setupName) + "\"").WaitForExit();
             try
             {
                 WindowThread.Run(() =>
@@ -41,19 +55,65 @@ namespace DocumentCapture.Tests
                     using (SetupForm setup = new SetupForm())
                     {
                         setup.Show();
-                        Click(setup, "linkInstallRTCComp");
-                        ((RadioButton)setup.Controls.Find("radioRTC2018", true).Single()).Checked = true;
+                        choose(setup);
                         Click(setup, "linkInstall");
-                        Assert.True(setup.Controls.Find("panelMain", true).Single().Visible);
+                        Assert.True(Shows(setup, "panelMain"));
                     }
                 });
-
-                Assert.Equal("/v/qb", File.ReadAllText(Path.Combine(setupFolder, "arguments.txt")).Trim());
+                return File.ReadAllText(Path.Combine(folder, "arguments.txt")).Trim();
             }
             finally
             {
-                Directory.Delete(Path.Combine(programFolder, "Client"), true);
+                Directory.Delete(Path.Combine(programFolder, setupFolder.Split('/')[0]), true);
             }
+        }
+
+        [Fact]
+        public void TheMainWindowOpensAnInstallPanelAndBackReturnsToIt()
+        {
+            WindowThread.Run(() =>
+            {
+                using (SetupForm setup = new SetupForm())
+                {
+                    setup.Show();
+                    Assert.True(Shows(setup, "panelMain"));
+                    Assert.False(Shows(setup, "linkInstall"));
+
+                    Click(setup, "linkInstallRTCServer");
+                    Assert.True(Shows(setup, "panelGenricRTC"));
+                    Assert.False(Shows(setup, "panelMain"));
+                    Assert.True(Shows(setup, "linkInstall"));
+
+                    Click(setup, "linkBack");
+                    Assert.True(Shows(setup, "panelMain"));
+                    Assert.False(Shows(setup, "panelGenricRTC"));
+                    Assert.False(Shows(setup, "linkBack"));
+                }
+            });
+        }
+
+        [Fact]
+        public void InstallRunsTheSetupOfTheChosenClientVersion()
+        {
+            string arguments = Install("Client/RTC 2018/Components", "setup.exe", setup =>
+            {
+                Click(setup, "linkInstallRTCComp");
+                Check(setup, "radioRTC2018", true);
+            });
+
+            Assert.Equal("/v/qb", arguments);
+        }
+
+        [Fact]
+        public void InstallingTheServiceRunsItsInstaller()
+        {
+            string arguments = Install("Document Capture Service/x86", "install.cmd", setup =>
+            {
+                Click(setup, "linkInstallDCService");
+                Check(setup, "checkBoxStartConfigManager", false);
+            });
+
+            Assert.Equal("/qb", arguments);
         }
 
         [Fact]
