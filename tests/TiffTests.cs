@@ -39,7 +39,9 @@ namespace DocumentCapture.Tests
         [Fact]
         public void RotatePageTurnsOnlyThatPage()
         {
-            string source = files.MakeTiff("in.tif", 10, 20);
+            // The folder's name holds the file's: the temporary file still goes beside it.
+            Directory.CreateDirectory(files.PathOf("scans"));
+            string source = files.MakeTiff("scans/scan.tif", 10, 20);
 
             Assert.True(tiff.RotatePage(source, 2, 90));
 

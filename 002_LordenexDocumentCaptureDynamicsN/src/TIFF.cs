@@ -337,7 +337,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 string tempPath = baseFilePath + "_temp";
                 // The temporary file sits next to the original with "_temp" added to its name;
                 // "scan.tif" becomes "scan_temp.tif".
-                string newFilePath = filename.Replace(baseFilePath, tempPath);
+                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), tempPath + Path.GetExtension(filename));
 
                 // Open tiff document in this path and save it on another path
                 int imageId = gdPictureImaging.TiffCreateMultiPageFromFile(filename, true);
@@ -379,7 +379,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 // Open tiff document in this path and save it on another path
                 string baseFilePath = Path.GetFileNameWithoutExtension(filename);
                 string tempPath = baseFilePath + "_temp";
-                string newFilePath = filename.Replace(baseFilePath, tempPath);
+                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), tempPath + Path.GetExtension(filename));
 
                 // Open tiff document in this path and save it on another path
                 int imageId = gdPictureImaging.TiffCreateMultiPageFromFile(filename, true);
@@ -420,7 +420,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 // Open tiff document in this path and save it on another path
                 string baseFilePath = Path.GetFileNameWithoutExtension(filename);
                 string tempPath = baseFilePath + "_temp";
-                string newFilePath = filename.Replace(baseFilePath, tempPath);
+                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), tempPath + Path.GetExtension(filename));
 
                 // Open tiff document in this path and save it on another path
                 int imageId = gdPictureImaging.TiffCreateMultiPageFromFile(filename, true);

@@ -266,7 +266,7 @@ namespace GdPicture14
 
             FieldValue[] xResolution = tiff.GetField(TiffTag.XRESOLUTION);
             FieldValue[] yResolution = tiff.GetField(TiffTag.YRESOLUTION);
-            if (xResolution != null && yResolution != null)
+            if (xResolution != null && yResolution != null && xResolution[0].ToFloat() > 0 && yResolution[0].ToFloat() > 0)
                 bitmap.SetResolution(xResolution[0].ToFloat(), yResolution[0].ToFloat());
             return bitmap;
         }
@@ -288,9 +288,13 @@ namespace GdPicture14
             tiff.SetField(TiffTag.ORIENTATION, Orientation.TOPLEFT);
             tiff.SetField(TiffTag.SUBFILETYPE, FileType.PAGE);
             tiff.SetField(TiffTag.ROWSPERSTRIP, height);
-            tiff.SetField(TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
-            tiff.SetField(TiffTag.XRESOLUTION, page.HorizontalResolution);
-            tiff.SetField(TiffTag.YRESOLUTION, page.VerticalResolution);
+            // A bitmap made here may have no resolution; the file then names none either.
+            if (page.HorizontalResolution > 0 && page.VerticalResolution > 0)
+            {
+                tiff.SetField(TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
+                tiff.SetField(TiffTag.XRESOLUTION, page.HorizontalResolution);
+                tiff.SetField(TiffTag.YRESOLUTION, page.VerticalResolution);
+            }
             tiff.SetField(TiffTag.BITSPERSAMPLE, bilevel ? 1 : 8);
             tiff.SetField(TiffTag.SAMPLESPERPIXEL, bilevel ? 1 : 3);
             tiff.SetField(TiffTag.PHOTOMETRIC, bilevel ? Photometric.MINISWHITE : Photometric.RGB);
