@@ -132,9 +132,11 @@ namespace DocumentCapture.Tests
                 bool downloaded = false, failed = true;
                 WindowThread.Run(() =>
                 {
-                    CloseProgressWhenItStops();
-                    downloaded = GUIDownloader.DownloadAndUnzip(server.Url + "engine.zip", target);
-                    failed = GUIDownloader.DownloadAndUnzip(server.Url + "missing.zip", files.PathOf("other"));
+                    using (CloseProgressWhenItStops())
+                    {
+                        downloaded = GUIDownloader.DownloadAndUnzip(server.Url + "engine.zip", target);
+                        failed = GUIDownloader.DownloadAndUnzip(server.Url + "missing.zip", files.PathOf("other"));
+                    }
                 });
 
                 Assert.True(downloaded);
@@ -147,7 +149,7 @@ namespace DocumentCapture.Tests
         /// Does what the user does when the download fails: reads the message and closes the
         /// progress window.
         /// </summary>
-        private static void CloseProgressWhenItStops()
+        private static System.Windows.Forms.Timer CloseProgressWhenItStops()
         {
             DateTime started = DateTime.Now;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -159,6 +161,7 @@ namespace DocumentCapture.Tests
                     progress.Close();
             };
             timer.Start();
+            return timer;
         }
 
         [Fact]
