@@ -96,49 +96,55 @@ namespace DocumentCapture.Tests
         [InlineData(typeof(DocDragAndDropHost220))]
         public void DragAndDropShowsItsTextAndReportsVisibleAndDroppedFiles(Type addInType)
         {
-            WinFormsControlAddInBase addIn = (WinFormsControlAddInBase)Activator.CreateInstance(addInType);
-            Control area = Host(addIn);
+            WindowThread.Run(() =>
+            {
+                WinFormsControlAddInBase addIn = (WinFormsControlAddInBase)Activator.CreateInstance(addInType);
+                Control area = Host(addIn);
 
-            addInType.GetProperty("Value").SetValue(addIn, "Drop documents here");
-            Assert.Equal("Drop documents here", area.Text);
+                addInType.GetProperty("Value").SetValue(addIn, "Drop documents here");
+                Assert.Equal("Drop documents here", area.Text);
 
-            page.Show();
-            Assert.Single(events);
-            Assert.StartsWith("1:", events[0]);
-            Assert.Equal("Visible", CommandOf(events[0].Substring(2)));
+                page.Show();
+                Assert.Single(events);
+                Assert.StartsWith("1:", events[0]);
+                Assert.Equal("Visible", CommandOf(events[0].Substring(2)));
 
-            DataObject data = new DataObject(DataFormats.FileDrop, new[] { "/scans/a.pdf", "/scans/b.tif" });
-            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(area, new object[] { new DragEventArgs(data, 0, 10, 10, DragDropEffects.Copy, DragDropEffects.Copy) });
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { "/scans/a.pdf", "/scans/b.tif" });
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(area, new object[] { new DragEventArgs(data, 0, 10, 10, DragDropEffects.Copy, DragDropEffects.Copy) });
 
-            Assert.Equal(2, events.Count);
-            XmlDocument dropped = new XmlDocument();
-            dropped.LoadXml(events[1].Substring(2));
-            Assert.StartsWith("1:", events[1]);
-            Assert.Equal("FilesDropped", CommandOf(events[1].Substring(2)));
-            Assert.Equal(new[] { "/scans/a.pdf", "/scans/b.tif" }, dropped.SelectNodes("/root/File").Cast<XmlNode>().Select(n => n.InnerText));
+                Assert.Equal(2, events.Count);
+                XmlDocument dropped = new XmlDocument();
+                dropped.LoadXml(events[1].Substring(2));
+                Assert.StartsWith("1:", events[1]);
+                Assert.Equal("FilesDropped", CommandOf(events[1].Substring(2)));
+                Assert.Equal(new[] { "/scans/a.pdf", "/scans/b.tif" }, dropped.SelectNodes("/root/File").Cast<XmlNode>().Select(n => n.InnerText));
+            });
         }
 
         [Fact]
         public void EventNotifiersOnAChannelPassMessagesAndHearTheViewersBridge()
         {
-            string channel = Guid.NewGuid().ToString();
-            List<string> first = new List<string>(), second = new List<string>(), other = new List<string>();
-            EventNotifier notifier1 = Notifier(first), notifier2 = Notifier(second), notifier3 = Notifier(other);
+            WindowThread.Run(() =>
+            {
+                string channel = Guid.NewGuid().ToString();
+                List<string> first = new List<string>(), second = new List<string>(), other = new List<string>();
+                EventNotifier notifier1 = Notifier(first), notifier2 = Notifier(second), notifier3 = Notifier(other);
 
-            notifier1.Value = channel;
-            notifier2.Value = channel;
-            notifier3.Value = Guid.NewGuid().ToString();
-            Assert.Equal(new[] { "0:SOCKETREADY" }, first);
+                notifier1.Value = channel;
+                notifier2.Value = channel;
+                notifier3.Value = Guid.NewGuid().ToString();
+                Assert.Equal(new[] { "0:SOCKETREADY" }, first);
 
-            notifier1.Value = "RefreshLines";
-            Assert.Equal(new[] { "0:SOCKETREADY", "0:RefreshLines" }, second);
-            Assert.Single(first);
+                notifier1.Value = "RefreshLines";
+                Assert.Equal(new[] { "0:SOCKETREADY", "0:RefreshLines" }, second);
+                Assert.Single(first);
 
-            Bridge.Instance.RaiseMessage(this, channel, 2, "FieldCaptured");
-            Assert.Equal("2:FieldCaptured", first.Last());
-            Assert.Equal("2:FieldCaptured", second.Last());
-            Assert.Equal(new[] { "0:SOCKETREADY" }, other);
+                Bridge.Instance.RaiseMessage(this, channel, 2, "FieldCaptured");
+                Assert.Equal("2:FieldCaptured", first.Last());
+                Assert.Equal("2:FieldCaptured", second.Last());
+                Assert.Equal(new[] { "0:SOCKETREADY" }, other);
+            });
         }
 
         private EventNotifier Notifier(List<string> heard)
