@@ -63,6 +63,14 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
             get { return zoomPct / 100; }
         }
 
+        /// <summary>
+        /// The next drag marks the value's field: the caption's is done, or there is none.
+        /// </summary>
+        private bool CapturingValue
+        {
+            get { return captionCaptured || captionName.Length == 0; }
+        }
+
         public void CaptureField(string captionName, string valueName)
         {
             this.captionName = captionName ?? String.Empty;
@@ -109,7 +117,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
             foreach (SelectableArea field in valueFields)
                 drawingContext.DrawRectangle(fieldBrush, valuePen, ToView(field.Rect));
             if (dragStart.HasValue)
-                drawingContext.DrawRectangle(null, captionCaptured || captionName.Length == 0 ? valuePen : captionPen, dragArea);
+                drawingContext.DrawRectangle(null, CapturingValue ? valuePen : captionPen, dragArea);
         }
 
         private Rect ToView(Rect area)
@@ -151,7 +159,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
             ReleaseMouseCapture();
             Rect area = new Rect(dragArea.X / Scale, dragArea.Y / Scale, dragArea.Width / Scale, dragArea.Height / Scale);
 
-            bool isValue = captionCaptured || captionName.Length == 0;
+            bool isValue = CapturingValue;
             string fieldName = isValue ? valueName : captionName;
             captionCaptured = true;
             // The value's field ends the capture.

@@ -50,20 +50,14 @@ namespace Microsoft.Dynamics.Framework.UI.Extensibility
     }
 
     /// <summary>
-    /// Minimum, preferred and maximum size in pixels.
+    /// Minimum, preferred and maximum size in pixels; the stand-in's pages lay out by the
+    /// control's own size, so it keeps none of them.
     /// </summary>
     public class DisplaySize
     {
         public DisplaySize(int minimum, int preferred, int maximum)
         {
-            Minimum = minimum;
-            Preferred = preferred;
-            Maximum = maximum;
         }
-
-        public int Minimum { get; private set; }
-        public int Preferred { get; private set; }
-        public int Maximum { get; private set; }
     }
 }
 
