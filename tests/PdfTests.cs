@@ -135,6 +135,12 @@ namespace DocumentCapture.Tests
             Assert.False(pdf.MovePage(source, 1, 5));
             Assert.NotEqual("", pdf.LastErrorMessage);
             Assert.Equal(new[] { 100, 200 }, TestFiles.PdfPageWidths(source));
+
+            // A PDF needs a page: the refused save leaves the file as it was.
+            string single = files.MakePdf("one.pdf", 100);
+            Assert.False(pdf.DeletePage(single, 1));
+            Assert.NotEqual("", pdf.LastErrorMessage);
+            Assert.Equal(new[] { 100 }, TestFiles.PdfPageWidths(single));
         }
 
         public void Dispose()

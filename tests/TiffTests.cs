@@ -98,6 +98,11 @@ namespace DocumentCapture.Tests
             Assert.False(tiff.Split(single, files.PathOf("a.tif"), files.PathOf("b.tif"), 1));
             Assert.Equal("Input not a multipage tiff", tiff.LastErrorMessage);
 
+            // A TIFF needs a page: the refused save leaves the file as it was.
+            Assert.False(tiff.DeletePage(single, 1));
+            Assert.NotEqual("", tiff.LastErrorMessage);
+            Assert.Equal(new[] { "10x8" }, TestFiles.TiffPageSizes(single));
+
             Assert.False(tiff.RotatePage(files.PathOf("missing.tif"), 1, 90));
             Assert.Contains("missing.tif", tiff.LastErrorMessage);
             Assert.Equal("", tiff.GetPageAsDataUrl(files.PathOf("missing.tif"), 1));

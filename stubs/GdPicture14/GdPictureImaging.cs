@@ -160,11 +160,13 @@ namespace GdPicture14
         }
 
         /// <summary>
-        /// Writes every page of the image to one file.
+        /// Writes every page of the image to one file; a TIFF needs at least one page.
         /// </summary>
         public GdPictureStatus TiffSaveMultiPageToFile(int handle, string filename, TiffCompression compression)
         {
             ImageData image = Get(handle);
+            if (image.Pages.Count == 0)
+                throw new InvalidOperationException("Cannot save a TIFF image with no pages.");
             using (Tiff tiff = Tiff.Open(filename, "w"))
             {
                 if (tiff == null)

@@ -136,10 +136,14 @@ namespace GdPicture14
             return GdPictureStatus.OK;
         }
 
+        /// <summary>
+        /// Saves into memory first, so a refused save leaves the file as it was.
+        /// </summary>
         public GdPictureStatus SaveToFile(string filename, bool packDocument, bool linearize)
         {
-            using (FileStream stream = File.Create(filename))
-                document.Save(stream, false);
+            MemoryStream stream = new MemoryStream();
+            document.Save(stream, false);
+            File.WriteAllBytes(filename, stream.ToArray());
             return GdPictureStatus.OK;
         }
 
