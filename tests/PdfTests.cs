@@ -100,9 +100,9 @@ namespace DocumentCapture.Tests
             using (Image page = Image.FromStream(new MemoryStream(Convert.FromBase64String(dataUrl.Substring(22)))))
                 Assert.Equal(new Size(500, 250), page.Size);
 
-            // Both pages stacked with a 50 pixel gap, as wide as page 1, at 125 dpi.
+            // Both pages stacked with a 50 pixel gap, as wide as the wider page, at 125 dpi.
             using (Bitmap all = pdf.GetPagesAsBitmap(source))
-                Assert.Equal(new Size(250, 250 + 50 + 250), all.Size);
+                Assert.Equal(new Size(500, 250 + 50 + 250), all.Size);
 
             Bitmap[] pages = pdf.GetPagesAsBitmapArray(source);
             Assert.Equal(new[] { 400, 800 }, new[] { pages[0].Width, pages[1].Width });
@@ -110,7 +110,16 @@ namespace DocumentCapture.Tests
             string jpeg = pdf.GetPagesAsImageDataUrl(source, 80);
             Assert.StartsWith("data:image/jpeg;base64,", jpeg);
             using (Image image = Image.FromStream(new MemoryStream(Convert.FromBase64String(jpeg.Substring(23)))))
-                Assert.Equal(250, image.Width);
+                Assert.Equal(500, image.Width);
+
+            // A page taller than page 1 goes below it and the gap, whole.
+            Assert.True(pdf.RotatePage(source, 2, 90));
+            using (Bitmap all = pdf.GetPagesAsBitmap(source))
+            {
+                Assert.Equal(new Size(250, 250 + 50 + 500), all.Size);
+                Assert.Equal(0, all.GetPixel(10, 299).A);
+                Assert.Equal(Color.White.ToArgb(), all.GetPixel(10, 300).ToArgb());
+            }
         }
 
         [Fact]

@@ -109,6 +109,21 @@ namespace DocumentCapture.Tests
         }
 
         [Fact]
+        public void AFailedSaveLeavesTheFileAsItWas()
+        {
+            string source = files.MakeTiff("in.tif", 10, 20);
+            // A folder stands where the temporary file goes, so saving it fails.
+            Directory.CreateDirectory(files.PathOf("in_temp.tif"));
+
+            Assert.False(tiff.RotatePage(source, 2, 90));
+            Assert.NotEqual("", tiff.LastErrorMessage);
+            Assert.Equal(new[] { "10x8", "20x8" }, TestFiles.TiffPageSizes(source));
+
+            Assert.False(tiff.MovePage(source, 1, 2));
+            Assert.Equal(new[] { "10x8", "20x8" }, TestFiles.TiffPageSizes(source));
+        }
+
+        [Fact]
         public void ImagingRotatesAnImageFileEachWay()
         {
             string image = files.PathOf("scan.png");

@@ -191,6 +191,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 gdPicturePDF2.SetCreator("Dalrodex Document Capture");
                 gdPicturePDF2.SetProducer("Dalrodex Document Capture");
                 gdPicturePDF2.SaveToFile(newFilename, false, true);
+                gdPicturePDF.CloseDocument();
                 gdPicturePDF2.CloseDocument();
 
                 GC.Collect();
@@ -238,6 +239,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 // The rendered image is held by the imaging library and must be released by
                 // handle, otherwise it stays in memory.
                 gdPictureImaging.ReleaseGdPictureImage(gdImagehandle);
+                bitmap.Dispose();
 
                 return dataUrl;
             }
@@ -264,6 +266,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 gdPicturePDF.LoadFromFile(filename, false);
 
                 pageCount = gdPicturePDF.GetPageCount();
+                gdPicturePDF.CloseDocument();
 
                 return pageCount;
             }
@@ -288,6 +291,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 int height = -1;
                 // Pixel gap left between stacked pages in the combined bitmap.
                 int separatorHeight = 50;
+                // Where the next page goes: below all pages drawn before it and their gaps.
+                int top = 0;
 
                 Bitmap bitmap = null;
                 Bitmap tmp = null;
@@ -304,7 +309,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
 
                     tmp = gdPictureImaging.GetBitmapFromGdPictureImage(gdImagehandle);
 
-                    // The canvas is sized once from the first page; with 3 pages of height 1000 it
+                    // The canvas is first sized from the first page; with 3 pages of height 1000 it
                     // is 3*1000 + 2*50 = 3100 pixels high and as wide as page 1.
                     if (bitmap == null)
                     {
@@ -315,14 +320,37 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                         bitmap.MakeTransparent();
                     }
 
-                    using (Graphics g = Graphics.FromImage(bitmap))
+                    // A page wider than the canvas, or taller than the room left for it, makes the
+                    // canvas larger, with room for the pages after it at this page's height.
+                    if (tmp.Width > bitmap.Width || top + tmp.Height > bitmap.Height)
                     {
-                        // Page n is drawn at (n-1)*(page height + 50); with pages of height 1000,
-                        // page 3 starts at y = 2100.
-                        g.DrawImage(tmp, 0, ((pageNo - 1) * tmp.Height) + (gdPicturePDF.GetPageCount() > 1 ? (pageNo - 1) * separatorHeight : 0));
+                        Bitmap larger = new Bitmap(Math.Max(tmp.Width, bitmap.Width), Math.Max(bitmap.Height, top + tmp.Height + (gdPicturePDF.GetPageCount() - pageNo) * (tmp.Height + separatorHeight)));
+                        larger.SetResolution(tmp.HorizontalResolution, tmp.VerticalResolution);
+                        larger.MakeTransparent();
+                        using (Graphics g = Graphics.FromImage(larger))
+                            g.DrawImageUnscaled(bitmap, 0, 0);
+                        bitmap.Dispose();
+                        bitmap = larger;
                     }
 
+                    using (Graphics g = Graphics.FromImage(bitmap))
+                    {
+                        // Each page is drawn below the ones before it and a 50 pixel gap; with
+                        // pages of height 1000, page 3 starts at y = 2100.
+                        g.DrawImage(tmp, 0, top);
+                    }
+                    top += tmp.Height + separatorHeight;
+
                     gdPictureImaging.ReleaseGdPictureImage(gdImagehandle);
+                    tmp.Dispose();
+                }
+
+                // Pages lower than the first leave the canvas taller than they need.
+                if (bitmap != null && bitmap.Height > top - separatorHeight)
+                {
+                    Bitmap fitted = bitmap.Clone(new Rectangle(0, 0, bitmap.Width, top - separatorHeight), bitmap.PixelFormat);
+                    bitmap.Dispose();
+                    bitmap = fitted;
                 }
 
 
@@ -348,9 +376,11 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
             string dataUrl = string.Empty;
             try
             {
-                // Errors from GetPagesAsBitmap end up in its own message field and leave a null
-                // bitmap, which makes the steps below throw.
+                // GetPagesAsBitmap keeps its error in LastErrorMessage and gives a null bitmap, for
+                // which the data URL stays empty.
                 Bitmap bitmap = GetPagesAsBitmap(filename);
+                if (bitmap == null)
+                    return dataUrl;
                 Image image = bitmap;
                 MemoryStream stream = new MemoryStream();
                 // The bitmap is written out as PNG and read back so the JPEG encoder receives a
@@ -358,6 +388,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 image.Save(stream, ImageFormat.Png);
                 image = Image.FromStream(stream);
                 dataUrl = Imaging.GetJpegImageDataUrl(image, imageQuality);
+                image.Dispose();
+                bitmap.Dispose();
             }
             catch (Exception ex)
             {
@@ -390,8 +422,11 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                     // Rendered at 200 dpi, a higher resolution than the single-bitmap methods use.
                     gdImagehandle = gdPicturePDF.RenderPageToGdPictureImage(200, true);
 
-                    pages[page] = gdPictureImaging.GetBitmapFromGdPictureImage(gdImagehandle);
+                    // A copy outlives the rendered image, which is released.
+                    pages[page] = (Bitmap)gdPictureImaging.GetBitmapFromGdPictureImage(gdImagehandle).Clone();
+                    gdPictureImaging.ReleaseGdPictureImage(gdImagehandle);
                 }
+                gdPicturePDF.CloseDocument();
 
                 return pages;
             }
@@ -414,7 +449,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
             try
             {
                 // Make a copy of the first file, because the ClonePage method change the orientation.
-                File.Copy(filename1, newFilename);
+                File.Copy(filename1, newFilename, true);
                 GdPicturePDF gdPicturePDF1 = new GdPicturePDF();
                 gdPicturePDF1.LoadFromFile(newFilename, true);
 

@@ -212,6 +212,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
             catch (Exception ex)
             {
                 this.LastErrorMessage = ex.Message;
+                this.message.Dispose();
                 this.message = new MailMessage();
                 this.Body = "";
                 return false;

@@ -91,8 +91,9 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
 
 
                     // The second file starts at the page after the split, so splitAtPageNo must be
-                    // below the page count or this selection fails.
-                    gdPictureImaging.TiffSelectPage(gdImageHandle, splitAtPageNo + 1);
+                    // below the page count or this selection fails and Split returns false.
+                    if (gdPictureImaging.TiffSelectPage(gdImageHandle, splitAtPageNo + 1) != GdPictureStatus.OK)
+                        throw new Exception("No page after the split page");
                     img = gdPictureImaging.CreateClonedGdPictureImage(gdImageHandle);
                     gdPictureImaging.TiffSaveAsMultiPageFile(img, newFilename2, tiffCompression);
 
@@ -116,6 +117,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 else
                 {
                     // Single-page input is rejected because it cannot be split into two parts.
+                    gdPictureImaging.ReleaseGdPictureImage(gdImageHandle);
                     throw new Exception("Input not a multipage tiff");
                 }
 
@@ -169,6 +171,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
 
                 gdPictureImaging.TiffCloseMultiPageFile(img);
                 gdPictureImaging.ReleaseGdPictureImage(img);
+                bitmap.Dispose();
 
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
@@ -343,11 +346,14 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 int imageId = gdPictureImaging.TiffCreateMultiPageFromFile(filename, true);
                 TiffCompression compression = gdPictureImaging.GetTiffCompression(imageId);
                 GdPictureStatus state = gdPictureImaging.TiffSelectPage(imageId, pageNo);
-                state = gdPictureImaging.RotateAngle(imageId, rotateAngle);
-                // The GdPictureStatus results are stored but never checked, so a failed step is
-                // not reported as an error.
-                state = gdPictureImaging.TiffSaveMultiPageToFile(imageId, newFilePath, compression);
-                state = gdPictureImaging.ReleaseGdPictureImage(imageId);
+                if (state == GdPictureStatus.OK)
+                    state = gdPictureImaging.RotateAngle(imageId, rotateAngle);
+                // A step that fails is reported as an error and leaves the original file as it was.
+                if (state == GdPictureStatus.OK)
+                    state = gdPictureImaging.TiffSaveMultiPageToFile(imageId, newFilePath, compression);
+                gdPictureImaging.ReleaseGdPictureImage(imageId);
+                if (state != GdPictureStatus.OK)
+                    throw new Exception("Rotating the page failed: " + state);
 
                 //delete original file because it's locked by the open operation above.
                 File.Delete(filename);
@@ -386,8 +392,11 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 TiffCompression compression = gdPictureImaging.GetTiffCompression(imageId);
                 // Page numbers are 1-based, as in the other TIFF methods.
                 GdPictureStatus state = gdPictureImaging.TiffDeletePage(imageId, pageNo);
-                state = gdPictureImaging.TiffSaveMultiPageToFile(imageId, newFilePath, compression);
-                state = gdPictureImaging.ReleaseGdPictureImage(imageId);
+                if (state == GdPictureStatus.OK)
+                    state = gdPictureImaging.TiffSaveMultiPageToFile(imageId, newFilePath, compression);
+                gdPictureImaging.ReleaseGdPictureImage(imageId);
+                if (state != GdPictureStatus.OK)
+                    throw new Exception("Deleting the page failed: " + state);
 
                 //delete original file because it's locked by the open operation above.
                 File.Delete(filename);
@@ -427,8 +436,11 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 TiffCompression compression = gdPictureImaging.GetTiffCompression(imageId);
                 // Exchanges the two pages rather than moving one and shifting the others.
                 GdPictureStatus state = gdPictureImaging.TiffSwapPages(imageId, pageNo, newPageNo);
-                state = gdPictureImaging.TiffSaveMultiPageToFile(imageId, newFilePath, compression);
-                state = gdPictureImaging.ReleaseGdPictureImage(imageId);
+                if (state == GdPictureStatus.OK)
+                    state = gdPictureImaging.TiffSaveMultiPageToFile(imageId, newFilePath, compression);
+                gdPictureImaging.ReleaseGdPictureImage(imageId);
+                if (state != GdPictureStatus.OK)
+                    throw new Exception("Moving the page failed: " + state);
 
                 //delete original file because it's locked by the open operation above.
                 File.Delete(filename);

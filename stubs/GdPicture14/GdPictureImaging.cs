@@ -160,17 +160,18 @@ namespace GdPicture14
         }
 
         /// <summary>
-        /// Writes every page of the image to one file; a TIFF needs at least one page.
+        /// Writes every page of the image to one file. A TIFF needs at least one page: an image
+        /// with none, or a file that cannot be written, gives a failed status.
         /// </summary>
         public GdPictureStatus TiffSaveMultiPageToFile(int handle, string filename, TiffCompression compression)
         {
             ImageData image = Get(handle);
             if (image.Pages.Count == 0)
-                throw new InvalidOperationException("Cannot save a TIFF image with no pages.");
+                return GdPictureStatus.InvalidParameter;
             using (Tiff tiff = Tiff.Open(filename, "w"))
             {
                 if (tiff == null)
-                    throw new IOException("Cannot write '" + filename + "'.");
+                    return GdPictureStatus.GenericError;
                 foreach (Bitmap page in image.Pages)
                     WritePage(tiff, page, compression);
             }
