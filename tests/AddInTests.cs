@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Dalrodex.DocumentCapture.Dynamics.Nav;
 using Dalrodex.DocumentCapture.Dynamics.Nav.Controls;
+using Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus;
 using Dalrodex.DocumentCapture.Dynamics.Nav.Page;
 using Lordenex.DocumentCapture.Dynamics.Nav;
 using Lordenex.DocumentCapture.Dynamics.Nav.MessageBridge;
@@ -144,6 +145,16 @@ namespace DocumentCapture.Tests
                 Assert.Equal("2:FieldCaptured", first.Last());
                 Assert.Equal("2:FieldCaptured", second.Last());
                 Assert.Equal(new[] { "0:SOCKETREADY" }, other);
+
+                // A socket that leaves while a message is delivered keeps none after it from
+                // hearing that message.
+                string bus = Guid.NewGuid().ToString();
+                MessageBusSocket sending = new MessageBusSocket(bus), leaving = new MessageBusSocket(bus), staying = new MessageBusSocket(bus);
+                List<string> heard = new List<string>();
+                leaving.OnMessageReceived += (type, message) => leaving.Dispose();
+                staying.OnMessageReceived += (type, message) => heard.Add(message);
+                sending.RaiseMessage(0, "RefreshLines");
+                Assert.Equal(new[] { "RefreshLines" }, heard);
             });
         }
 

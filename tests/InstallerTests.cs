@@ -105,6 +105,28 @@ namespace DocumentCapture.Tests
         }
 
         [Fact]
+        public void OnA32BitSystemOneInstallRunsTheScannerComponentsOfALaterVersion()
+        {
+            FieldInfo is64BitSystem = typeof(SetupForm).GetField("Is64BitSytem", BindingFlags.Static | BindingFlags.NonPublic);
+            object was = is64BitSystem.GetValue(null);
+            is64BitSystem.SetValue(null, false);
+            try
+            {
+                string arguments = Install("Client/RTC 2016/Scanner Components", "setup.exe", setup =>
+                {
+                    Click(setup, "linkInstallRTCScanner");
+                    Check(setup, "radioRTC2016", true);
+                });
+
+                Assert.Equal("/v/qb", arguments);
+            }
+            finally
+            {
+                is64BitSystem.SetValue(null, was);
+            }
+        }
+
+        [Fact]
         public void InstallingTheServiceRunsItsInstaller()
         {
             string arguments = Install("Document Capture Service/x86", "install.cmd", setup =>
@@ -127,6 +149,7 @@ namespace DocumentCapture.Tests
             string target = files.PathOf("program");
             Directory.CreateDirectory(target);
 
+            string[] temporaryFiles = Directory.GetFiles(Path.GetTempPath(), "*.tmp*");
             using (HttpFileListener server = new HttpFileListener(File.ReadAllBytes(files.PathOf("engine.zip"))))
             {
                 bool downloaded = false, failed = true;
@@ -143,6 +166,8 @@ namespace DocumentCapture.Tests
                 Assert.Equal("setup", File.ReadAllText(Path.Combine(target, "ABBYY FineReader", "setup.exe")));
                 Assert.False(failed);
             }
+            // Neither download leaves a file behind in the temporary folder.
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath(), "*.tmp*").Except(temporaryFiles));
         }
 
         /// <summary>

@@ -52,10 +52,9 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         public static string GetNodeStringAttribute(XmlNode parentNode, string nodePath, string attribName)
         {
             XmlNode node = parentNode.SelectSingleNode(nodePath);
-            // A missing node gives an empty string, but a node that is found must carry the
-            // attribute.
+            // A missing node or attribute gives an empty string.
             if (node == null) return string.Empty;
-            else return node.Attributes[attribName].Value;
+            else return node.Attributes[attribName]?.Value ?? string.Empty;
         }
 
         public static bool GetNodeBoolAttribute(XmlNode parentNode, string nodePath, string attribName)
@@ -118,13 +117,13 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         public static decimal GetNodeDecValue(XmlNode parentNode, string nodePath)
         {
             string value = GetNodeStringValue(parentNode, nodePath);
-            return String.IsNullOrEmpty(value) ? decimal.Zero : decimal.Parse(value);
+            return String.IsNullOrEmpty(value) ? decimal.Zero : decimal.Parse(value, CultureInfo.InvariantCulture);
         }
 
         public static double GetNodeDoubleValue(XmlNode parentNode, string nodePath)
         {
             string value = GetNodeStringValue(parentNode, nodePath);
-            return String.IsNullOrEmpty(value) ? 0 : double.Parse(value);
+            return String.IsNullOrEmpty(value) ? 0 : double.Parse(value, CultureInfo.InvariantCulture);
         }
     }
 }

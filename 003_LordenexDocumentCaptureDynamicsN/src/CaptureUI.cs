@@ -227,6 +227,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                 // adapter, UpdateSize measures one LayoutPlaceholder level higher.
                 IsHostWindow = logicalFormAdapter.GetType() != typeof(ListFormAdapter) && logicalFormAdapter.GetType() != typeof(CardFormAdapter);
 
+                // Removed first, so that a retry after a failure below does not add them twice.
+                hostForm.ResizeEnd -= new EventHandler(HostForm_ResizeEnd);
+                hostForm.ResizeBegin -= new EventHandler(HostForm_ResizeBegin);
+                hostForm.Resize -= new EventHandler(HostForm_Resize);
                 hostForm.ResizeEnd += new EventHandler(HostForm_ResizeEnd);
                 hostForm.ResizeBegin += new EventHandler(HostForm_ResizeBegin);
                 hostForm.Resize += new EventHandler(HostForm_Resize);
@@ -388,12 +392,12 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                 if (width == 0)
                     width = tiffViewerHost.Width;
 
-                tiffViewerHost.Height = height;
-
-
                 // If nothing differs from the current layout, ApplySize is skipped.
                 if (height == tiffViewerHost.Height && width == tiffViewerHost.Width && iph.DisplayRectangle.Height == height)
                     return;
+
+                tiffViewerHost.Height = height;
+
 
                 // Minimum, preferred and maximum height are all the same value, which pins the
                 // add-in to exactly the computed height.
@@ -1172,13 +1176,17 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
                 m_tiffMS = new MemoryStream();
 
-                // Non-PDF files are copied whole into memory, so the file handle can be closed at
-                // the end while the decoders keep working from the buffer.
+                // Non-PDF files are copied whole into memory, so the file handle is closed right
+                // away while the decoders keep working from the buffer.
                 if (m_fileType != FileType.Pdf)
                 {
                     m_tiffMS.SetLength(imageStreamSource.Length);
                     imageStreamSource.Read(m_tiffMS.GetBuffer(), 0, Convert.ToInt32(imageStreamSource.Length));
                 }
+
+                imageStreamSource.Close();
+                imageStreamSource.Dispose();
+                imageStreamSource = null;
 
                 if (m_fileType == FileType.Tiff)
                 {
@@ -1202,12 +1210,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                     // the PNG decoder then reads.
                     System.Drawing.Image img = m_Pdf.GetPagesAsBitmap(fullname);
                     img.Save(m_tiffMS, System.Drawing.Imaging.ImageFormat.Png);
+                    img.Dispose();
+                    m_tiffMS.Position = 0;
                     m_pngDecoder = new PngBitmapDecoder(m_tiffMS, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                 }
-
-                imageStreamSource.Close();
-                imageStreamSource.Dispose();
-                imageStreamSource = null;
             }
 
 

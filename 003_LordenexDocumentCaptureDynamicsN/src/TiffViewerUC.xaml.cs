@@ -438,8 +438,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
-            // Removes the browser when the control unloads. GetBrowser creates a new one on
-            // demand.
+            // Removes and disposes the browser when the control unloads. GetBrowser creates a new
+            // one on demand.
+            if (webLayoutRoot.Children.Count > 0)
+                ((WebBrowser)webLayoutRoot.Children[0]).Dispose();
             webLayoutRoot.Children.Clear();
         }
 

@@ -9,7 +9,7 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
     /// </summary>
     public class MessageBus
     {
-        private static MessageBus m_MessageBus;
+        private static MessageBus m_MessageBus = new MessageBus();
 
         /// <summary>
         /// The static method to obtain the singleton of the Message Bus
@@ -18,7 +18,7 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
         {
             get
             {
-                // The instance is created lazily and without a lock.
+                // The instance is made once, when the class is first used.
                 if (m_MessageBus == null)
                 {
                     m_MessageBus = new MessageBus();
@@ -35,8 +35,8 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
         /// </summary>
         private MessageBus()
         {
-            // Bus is static but is created in the instance constructor, so it exists only after
-            // Instance has been read once.
+            // Bus is static but is created in the instance constructor, which the static
+            // initializer of m_MessageBus runs once.
             Bus = new Dictionary<string, ArrayList>();
         }
 
@@ -46,16 +46,16 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
         /// <param name="Socket"></param>
         public void AddSubscriber(MessageBusSocket Socket)
         {
-            if (!Bus.ContainsKey(Socket.ChannelGuid))
+            // Bus itself is the lock object, so Add, Remove and Publish are serialized for all
+            // channels, and no socket is added to a channel's list as it is dropped.
+            lock (Bus)
             {
-                ArrayList NewArrayList = new ArrayList();
-                Bus.Add(Socket.ChannelGuid, NewArrayList);
-            }
-            
-            // The channel's list is both the lock object and the stored value, so locking it
-            // serializes Add, Remove and Publish for that channel only.
-            lock (Bus[Socket.ChannelGuid])
-            {
+                if (!Bus.ContainsKey(Socket.ChannelGuid))
+                {
+                    ArrayList NewArrayList = new ArrayList();
+                    Bus.Add(Socket.ChannelGuid, NewArrayList);
+                }
+
                 Bus[Socket.ChannelGuid].Add(Socket);
             }
         }
@@ -66,19 +66,19 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
         /// <param name="Socket"></param>
         public void Unsubscribe(MessageBusSocket Socket)
         {
-            if (!Bus.ContainsKey(Socket.ChannelGuid))
+            lock (Bus)
             {
-                return;
-            }
+                if (!Bus.ContainsKey(Socket.ChannelGuid))
+                {
+                    return;
+                }
 
-            lock (Bus[Socket.ChannelGuid])
-            {
                 Bus[Socket.ChannelGuid].Remove(Socket);
 
                 if (Bus[Socket.ChannelGuid].Count == 0)
                 {
                     // The last socket leaving drops the channel; a later subscriber on the same
-                    // GUID gets a new list and a new lock object.
+                    // GUID gets a new list.
                     Bus.Remove(Socket.ChannelGuid);
                 }
             }
@@ -92,14 +92,16 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
         /// <param name="PublisherSocket"></param>
         public void Publish(int MessageType, string MessageContent, MessageBusSocket PublisherSocket)
         {
-           if (!Bus.ContainsKey(PublisherSocket.ChannelGuid))
+            lock (Bus)
             {
-                return;
-            }
+                if (!Bus.ContainsKey(PublisherSocket.ChannelGuid))
+                {
+                    return;
+                }
 
-            lock (Bus[PublisherSocket.ChannelGuid])
-            {
-                ArrayList BusArray = Bus[PublisherSocket.ChannelGuid];
+                // A copy, so that a socket leaving while the message is delivered moves no other
+                // socket out of the loop's way.
+                ArrayList BusArray = (ArrayList)Bus[PublisherSocket.ChannelGuid].Clone();
 
                 for (int i = 0; i < BusArray.Count; i++)
                 {

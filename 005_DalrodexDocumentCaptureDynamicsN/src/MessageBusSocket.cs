@@ -50,8 +50,8 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
             OnMessageReceivedEventHandler handler = OnMessageReceived;
             if (handler != null)
             {
-                // Runs on the sender's thread while the bus holds the channel lock, so a slow
-                // handler delays the whole channel.
+                // Runs on the sender's thread while the bus holds its lock, so a slow handler
+                // delays every channel.
                 handler(type, message);
             }
         }

@@ -20,10 +20,14 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
 			try
 			{
 				Completed = false;
-				tempPath = String.Format("{0}.{1}", Path.GetTempFileName(), "zip");
+				string tempFile = Path.GetTempFileName();
+				tempPath = String.Format("{0}.{1}", tempFile, "zip");
 				targetFolder = downloadToFolder;
 
+				// The client is shared by every call, so its handlers are added once.
+				client.DownloadProgressChanged -= Client_DownloadProgressChanged;
 				client.DownloadProgressChanged += Client_DownloadProgressChanged;
+				client.DownloadFileCompleted -= Client_DownloadFileCompleted;
 				client.DownloadFileCompleted += Client_DownloadFileCompleted;
 				client.DownloadFileAsync(new Uri(url), tempPath);
 
@@ -34,6 +38,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
 				progress.FormClosed += Progress_FormClosed;
 				progress.ShowDialog();
 
+				File.Delete(tempFile);
+				File.Delete(tempPath);
 				return Completed;
 			}
 			catch
@@ -50,9 +56,11 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
 			{
 				progress.SetCaption(String.Format("Extracting"));
 				progress.SetProgess(0);
-				zip = ZipFile.Read(zipFilePath);
-				zip.ExtractProgress += Zip_ExtractProgress;
-				zip.ExtractAll(outDirectory, ExtractExistingFileAction.OverwriteSilently);
+				using (zip = ZipFile.Read(zipFilePath))
+				{
+					zip.ExtractProgress += Zip_ExtractProgress;
+					zip.ExtractAll(outDirectory, ExtractExistingFileAction.OverwriteSilently);
+				}
 			}
 			catch (Exception e)
 			{

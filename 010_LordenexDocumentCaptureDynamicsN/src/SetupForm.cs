@@ -288,6 +288,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
+                        if (!Is64BitSytem)
+                            installAction();
                         return;
                     }
 
@@ -299,6 +301,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
+                        if (!Is64BitSytem)
+                            installAction();
                         return;
                     }
 
@@ -310,6 +314,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
+                        if (!Is64BitSytem)
+                            installAction();
                         return;
                     }
                     else if (radioBC365Fall2018.Checked)
@@ -320,6 +326,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
+                        if (!Is64BitSytem)
+                            installAction();
                         return;
                     }
                     else if (radioBC365Spring2019.Checked)
@@ -330,6 +338,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
+                        if (!Is64BitSytem)
+                            installAction();
                         return;
                     }
 
@@ -476,6 +486,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             p.StartInfo.WorkingDirectory = Path.GetDirectoryName(path);
             p.Start();
             p.WaitForExit();
+            p.Dispose();
             return true;
         }
         public bool StartProcess(string path)
@@ -601,7 +612,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         {
             if (!System.IO.File.Exists(linkpath))
                 return String.Empty;
-            System.IO.StreamReader r = new System.IO.StreamReader(linkpath);
+            using System.IO.StreamReader r = new System.IO.StreamReader(linkpath);
             while (!r.EndOfStream)
             {
                 string[] line = r.ReadLine().Split(new char[] { '=' });
@@ -689,7 +700,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ServiceController sc = (from s in ServiceController.GetServices()
                                                     where s.ServiceName == freLMname
                                                     select s).SingleOrDefault();
-                            if (sc.Status == ServiceControllerStatus.Stopped)
+                            if (sc != null && sc.Status == ServiceControllerStatus.Stopped)
                             {
                                 sc.Start();
                                 sc.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 10));

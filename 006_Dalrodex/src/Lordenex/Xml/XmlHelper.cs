@@ -65,7 +65,7 @@ namespace Lordenex.Xml
             if (node == null)
                 return string.Empty;
             else
-                return node.Attributes[attribName].Value;
+                return node.Attributes[attribName]?.Value ?? string.Empty;
         }
 
         public static bool GetNodeBoolAttribute(XmlNode parentNode, string nodePath, string attribName)
@@ -131,15 +131,15 @@ namespace Lordenex.Xml
         {
             string sValue = GetNodeStringValue(parentNode, nodePath);
 
-            return string.IsNullOrEmpty(sValue) ? 0 : decimal.Parse(sValue);
+            return string.IsNullOrEmpty(sValue) ? 0 : decimal.Parse(sValue, CultureInfo.InvariantCulture);
         }
 
         public static double GetNodeDoubleValue(XmlNode parentNode, string nodePath)
         {
             string sValue = GetNodeStringValue(parentNode, nodePath);
 
-            // Parsing uses the current culture.
-            return string.IsNullOrEmpty(sValue) ? 0 : double.Parse(sValue);
+            // Parsing uses the invariant culture that SetNodeValue writes with.
+            return string.IsNullOrEmpty(sValue) ? 0 : double.Parse(sValue, CultureInfo.InvariantCulture);
         }
     }
 

@@ -57,7 +57,7 @@ namespace Lordenex.Xml
             if (node == null)
                 return String.Empty;
             else
-                return node.Attributes[attribName].Value;
+                return node.Attributes[attribName]?.Value ?? String.Empty;
         }
 
         public static bool GetNodeBoolAttribute(XmlNode parentNode, string nodePath, string attribName)
@@ -118,17 +118,16 @@ namespace Lordenex.Xml
         public static decimal GetNodeDecValue(XmlNode parentNode, string nodePath)
         {
             string s = GetNodeStringValue(parentNode, nodePath);
-            // Parses with the current culture, unlike the invariant format used for doubles on
-            // write.
-            return (String.IsNullOrEmpty(s) ? decimal.Zero : decimal.Parse(s));
+            // Parses with the invariant culture, the format used for doubles on write.
+            return (String.IsNullOrEmpty(s) ? decimal.Zero : decimal.Parse(s, CultureInfo.InvariantCulture));
         }
 
         public static double GetNodeDoubleValue(XmlNode parentNode, string nodePath)
         {
             string s = GetNodeStringValue(parentNode, nodePath);
-            // Parses with the current culture, so a "0.00" value written by SetNodeValue may
-            // misread where the comma is the decimal separator.
-            return (String.IsNullOrEmpty(s) ? 0 : double.Parse(s));
+            // Parses with the invariant culture, so a "0.00" value written by SetNodeValue reads
+            // back the same wherever the comma is the decimal separator.
+            return (String.IsNullOrEmpty(s) ? 0 : double.Parse(s, CultureInfo.InvariantCulture));
         }
     }
 }
