@@ -345,7 +345,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                     tmp.Dispose();
                 }
 
-                // Pages lower than the first leave the canvas taller than they need.
+                // Pages shorter than the first leave the canvas taller than they need.
                 if (bitmap != null && bitmap.Height > top - separatorHeight)
                 {
                     Bitmap fitted = bitmap.Clone(new Rectangle(0, 0, bitmap.Width, top - separatorHeight), bitmap.PixelFormat);
