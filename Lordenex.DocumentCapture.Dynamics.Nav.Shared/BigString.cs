@@ -73,7 +73,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         /// Takes the replacement as another IBigString so a value longer than the host's string
         /// type can be passed in.
         /// </summary>
-        public void Replace2(string oldValue, Shared.IBigString newBigString)
+        public void Replace2(string oldValue, IBigString newBigString)
         {
             m_string = m_string.Replace(oldValue, newBigString.Text);
         }

@@ -10,7 +10,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
     public interface IRegularExpression
     {
         [DispId(1)]
-        string MatchValue([In] string value, [In] string pattern, [In] bool ignoreCare);
+        string MatchValue([In] string value, [In] string pattern, [In] bool ignoreCase);
 
         [DispId(2)]
         string BuildPattern([In] string value);

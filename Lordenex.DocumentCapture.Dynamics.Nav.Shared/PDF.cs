@@ -480,7 +480,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         }
 
         /// <summary>
-        /// Rotates a specifiek page in a pdf file.
+        /// Rotates a specific page in a pdf file.
         /// The orientation for the pdf file is also updated.
         /// </summary>
         /// <param name="filename"></param>
@@ -511,7 +511,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         }
 
         /// <summary>
-        /// Deletes a specifiek page in a pdf file.
+        /// Deletes a specific page in a pdf file.
         /// </summary>
         /// <param name="filename"></param>
         /// <param name="pageNo"></param>

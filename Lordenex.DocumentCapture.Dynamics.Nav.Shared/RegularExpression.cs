@@ -14,12 +14,12 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         /// <param name="value"></param>
         /// <param name="pattern"></param>
         /// <returns></returns>
-        public string MatchValue(string value, string pattern, bool ignoreCare)
+        public string MatchValue(string value, string pattern, bool ignoreCase)
         {
             try
             {
                 // It returns an empty string when nothing matches or the pattern is invalid.
-                return Regex.Match(value, pattern, ignoreCare ? RegexOptions.IgnoreCase : RegexOptions.None).Value;
+                return Regex.Match(value, pattern, ignoreCase ? RegexOptions.IgnoreCase : RegexOptions.None).Value;
             }
             catch
             {
@@ -38,7 +38,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
             int number = 0;
             foreach (var ch in value)
             {
-                if (ch == '0' || ch == '1' || ch == '2' || ch == '3' || ch == '4' || ch == '5' || ch == '6' || ch == '7' || ch == '8' || ch == '9')
+                if (ch >= '0' && ch <= '9')
                     number++;
                 else
                 {

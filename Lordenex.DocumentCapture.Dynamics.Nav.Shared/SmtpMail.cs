@@ -3,9 +3,6 @@ using System.IO;
 using System.Net.Mail;
 using System.Net;
 using System.Runtime.InteropServices;
-using System.Reflection.Emit;
-using System.Security.Cryptography;
-using System.Diagnostics.CodeAnalysis;
 
 namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
 {
@@ -197,7 +194,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 case "NTLM":
                     mailClient.UseDefaultCredentials = true;
                     break;
-                case ("LOGIN"):
+                case "LOGIN":
                     mailClient.Credentials = new NetworkCredential(this.Username, this.Password);
                     break;
             }

@@ -65,10 +65,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 {
                     TiffCompression tiffCompression = gdPictureImaging.GetTiffCompression(gdImageHandle);
 
-                    int TotalTiffPages = gdPictureImaging.TiffGetPageCount(gdImageHandle);
+                    int totalPages = gdPictureImaging.TiffGetPageCount(gdImageHandle);
                     // A page count of 0 is treated as a single page so the loops below still copy
                     // it.
-                    if (TotalTiffPages == 0) TotalTiffPages = 1;
+                    if (totalPages == 0) totalPages = 1;
 
                     gdPictureImaging.TiffSelectPage(gdImageHandle, 1);
                     int img = gdPictureImaging.CreateClonedGdPictureImage(gdImageHandle);
@@ -99,7 +99,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
 
 
 
-                    for (int i = splitAtPageNo + 2; i <= TotalTiffPages; i++)
+                    for (int i = splitAtPageNo + 2; i <= totalPages; i++)
                     {
                         gdPictureImaging.TiffSelectPage(gdImageHandle, i);
                         int tempImg = gdPictureImaging.CreateClonedGdPictureImage(gdImageHandle);
@@ -149,11 +149,6 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 gdPictureImaging.TiffOpenMultiPageForWrite(false);
 
                 int gdImageHandle = gdPictureImaging.CreateGdPictureImageFromFile(filename);
-
-                TiffCompression tiffCompression = gdPictureImaging.GetTiffCompression(gdImageHandle);
-
-                int totalPages = gdPictureImaging.TiffGetPageCount(gdImageHandle);
-                if (totalPages == 0) totalPages = 1;
 
                 // The clone below is taken from the currently selected page, so the selection must
                 // come first.
@@ -209,9 +204,6 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 {
 
                     TiffCompression tiffCompression = gdPictureImaging.GetTiffCompression(gdImageHandle);
-
-                    int TotalTiffPages = gdPictureImaging.TiffGetPageCount(gdImageHandle);
-                    if (TotalTiffPages == 0) TotalTiffPages = 1;
 
                     // The output starts at fromPageNo, and toPageNo is inclusive, as in the PDF
                     // version.
@@ -327,7 +319,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         }
 
         /// <summary>
-        /// Rotates a specifiek page in a tiff file.
+        /// Rotates a specific page in a tiff file.
         /// </summary>
         /// <param name="filename"></param>
         /// <param name="pageNo"></param>
@@ -335,12 +327,9 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         {
             try
             {
-                // Open tiff document in this path and save it on another path
-                string baseFilePath = Path.GetFileNameWithoutExtension(filename);
-                string tempPath = baseFilePath + "_temp";
                 // The temporary file sits next to the original with "_temp" added to its name;
                 // "scan.tif" becomes "scan_temp.tif".
-                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), tempPath + Path.GetExtension(filename));
+                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + "_temp" + Path.GetExtension(filename));
 
                 // Open tiff document in this path and save it on another path
                 int imageId = gdPictureImaging.TiffCreateMultiPageFromFile(filename, true);
@@ -358,7 +347,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 //delete original file because it's locked by the open operation above.
                 File.Delete(filename);
 
-                //Write the image in the array when it's saved.
+                // Write the saved copy back under the original name.
                 File.WriteAllBytes(filename, File.ReadAllBytes(newFilePath));
 
                 // Cleanup
@@ -374,7 +363,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         }
 
         /// <summary>
-        /// Deletes a specififed page in a tiff image file.
+        /// Deletes a specified page in a tiff image file.
         /// </summary>
         /// <param name="filename"></param>
         /// <param name="pageNo"></param>
@@ -382,10 +371,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         {
             try
             {
-                // Open tiff document in this path and save it on another path
-                string baseFilePath = Path.GetFileNameWithoutExtension(filename);
-                string tempPath = baseFilePath + "_temp";
-                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), tempPath + Path.GetExtension(filename));
+                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + "_temp" + Path.GetExtension(filename));
 
                 // Open tiff document in this path and save it on another path
                 int imageId = gdPictureImaging.TiffCreateMultiPageFromFile(filename, true);
@@ -401,7 +387,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 //delete original file because it's locked by the open operation above.
                 File.Delete(filename);
 
-                //Write the image in the array when it's saved.
+                // Write the saved copy back under the original name.
                 File.WriteAllBytes(filename, File.ReadAllBytes(newFilePath));
 
                 // Cleanup
@@ -426,10 +412,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         {
             try
             {
-                // Open tiff document in this path and save it on another path
-                string baseFilePath = Path.GetFileNameWithoutExtension(filename);
-                string tempPath = baseFilePath + "_temp";
-                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), tempPath + Path.GetExtension(filename));
+                string newFilePath = Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + "_temp" + Path.GetExtension(filename));
 
                 // Open tiff document in this path and save it on another path
                 int imageId = gdPictureImaging.TiffCreateMultiPageFromFile(filename, true);
@@ -445,7 +428,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
                 //delete original file because it's locked by the open operation above.
                 File.Delete(filename);
 
-                //Write the image in the array when it's saved.
+                // Write the saved copy back under the original name.
                 File.WriteAllBytes(filename, File.ReadAllBytes(newFilePath));
 
                 // Cleanup

@@ -16,9 +16,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         {
             // Escapes every reserved character, including '/' and ':', so it suits single values
             // rather than a whole address.
-            string encodedUri = Uri.EscapeDataString(uriToEncode);
-
-            return encodedUri;
+            return Uri.EscapeDataString(uriToEncode);
         }
 
         /// <summary>
@@ -30,9 +28,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Shared
         {
             // Turns %XX sequences back into characters; '+' stays as it is and is not read as a
             // space.
-            string decodedUri = Uri.UnescapeDataString(uriToDecode);
-
-            return decodedUri;
+            return Uri.UnescapeDataString(uriToDecode);
         }
     }
 }
