@@ -106,7 +106,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
             try
             {
                 if (tiffViewerUC != null)
-                    return (System.Windows.Forms.Control)tiffViewerHost;
+                    return tiffViewerHost;
 
                 tiffViewerUC = new TiffViewerUC();
                 bool visible = TaskBar.GetTaskBarState().ToString().Contains(TaskBar.TaskBarState.AutoHide.ToString());
@@ -114,7 +114,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                 tiffViewerHost = new ElementHost();
                 tiffViewerHost.Dock = System.Windows.Forms.DockStyle.Fill;
                 DisplaySize size1 = new DisplaySize(0, headerheight, int.MaxValue);
-                DisplaySize size2 = new DisplaySize(0, 725, int.MaxValue);
+                DisplaySize size2 = new DisplaySize(0, headerheight, int.MaxValue);
 
 
                 // Both size arguments use a preferred height of 725 and no upper limit. The actual
@@ -137,7 +137,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                 // Page buttons stay hidden until a SetImage command asks for them through
                 // ShowPageControls.
                 tiffViewerUC.PageControlsVisible = false;
-                return (System.Windows.Forms.Control)tiffViewerHost;
+                return tiffViewerHost;
             }
             catch (Exception e)
             {
@@ -348,7 +348,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         /// Only ever widens the info pane. A requested width at or below the current width is
         /// ignored.
         /// </summary>
-        void OverRideInfoPaneWidth(int newWidth)
+        void OverrideInfoPaneWidth(int newWidth)
         {
             InfoPanePlaceholder infoPane = GetParentInfoPane(tiffViewerHost);
             LayoutPlaceholder dlph = ((LayoutPlaceholder)infoPane.Parent);
@@ -477,10 +477,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                 if (headerFieldLogicalForm.ActiveControl != null)
                 {
                     activeControl = headerFieldLogicalForm.ActiveControl;
-                    NavRowEntry Row = headerFieldLogicalForm.BindingManager.CurrentRow.AsNavRowEntry();
+                    NavRowEntry row = headerFieldLogicalForm.BindingManager.CurrentRow.AsNavRowEntry();
                     // Column "2" of the header-field row holds the field name. It serves as both
                     // the caption and the value name.
-                    captureCaptionName = activeHeaderFieldname = ((object)Row.Record["2"]).ToString(); //Field Name
+                    captureCaptionName = activeHeaderFieldname = row.Record["2"].ToString(); //Field Name
                     captureValueName = captureCaptionName;
                     captureArea = "HEADER";
                     foundCaptureControl = true;
@@ -488,7 +488,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                     // Column "3" holds the page the field was last captured on. A page change is
                     // requested only when both that page and the shown page are known, meaning
                     // neither is 0.
-                    int pageNo = (int)Row.Record["3"];
+                    int pageNo = (int)row.Record["3"];
                     if (pageNo != activePageNo && pageNo != 0 && activePageNo != 0)
                         this.SendChangePageToNav(pageNo);
 
@@ -509,24 +509,24 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                 bool foundCaptureControl = false;
                 if (linesLogicalForm.ActiveControl != null)
                 {
-                    int rightNo = 0;
+                    int fieldIndex = 0;
                     // Line grid columns are bound by numeric field id. The id minus 2 indexes into
                     // the list from SetLineFields; for example, column "5" maps to
                     // lineFieldlist[3]. Non-numeric columns and ids below 2 never start a capture.
-                    if (int.TryParse(linesLogicalForm.ActiveControl.ColumnBinder.Name, out rightNo))
+                    if (int.TryParse(linesLogicalForm.ActiveControl.ColumnBinder.Name, out fieldIndex))
                     {
                         activeControl = linesLogicalForm.ActiveControl;
-                        rightNo = rightNo - 2;
-                        if (rightNo >= 0)
+                        fieldIndex = fieldIndex - 2;
+                        if (fieldIndex >= 0)
                         {
                             if (lineFieldlist != null)
                             {
-                                if (rightNo < lineFieldlist.Count)
+                                if (fieldIndex < lineFieldlist.Count)
                                 {
-                                    string lineLabel = lineFieldlist[rightNo];
+                                    string lineLabel = lineFieldlist[fieldIndex];
 
-                                    NavRowEntry Row = linesLogicalForm.BindingManager.CurrentRow.AsNavRowEntry();
-                                    activeLineNo = (int)Row.Record["1"];// Line No.
+                                    NavRowEntry row = linesLogicalForm.BindingManager.CurrentRow.AsNavRowEntry();
+                                    activeLineNo = (int)row.Record["1"];// Line No.
                                     captureCaptionName = lineLabel;
                                     // The value name combines the label and the line number, e.g.
                                     // "Amount" and line 10000 give "Amount10000". This keeps
@@ -538,7 +538,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                                     // Column "25" of the line row holds that line's page. The same
                                     // rule as for header fields applies: a non-zero stored page
                                     // and a non-zero shown page are both required.
-                                    int pageNo = (int)Row.Record["25"];
+                                    int pageNo = (int)row.Record["25"];
                                     if (pageNo != activePageNo && pageNo != 0 && activePageNo != 0)
                                         this.SendChangePageToNav(pageNo);
 
@@ -665,22 +665,20 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
                 // These values are read before Invoke. The focus step then uses the area that was
                 // active when the capture ended.
-                string area2 = this.captureArea;
-
-                LogicalControl ac = this.activeControl;
+                string capturedArea = this.captureArea;
 
                 ControlAddIn.Invoke(1, xmldoc.InnerXml);
 
                 BusinessGridView bgv = null;
-                if (area2 == "DOCUMENT")
+                if (capturedArea == "DOCUMENT")
                 {
                     bgv = NAVRTCHelper.TryGetBusinessGridView(rootLogicalForm);
                 }
-                if (area2 == "HEADER")
+                if (capturedArea == "HEADER")
                 {
                     bgv = ((BusinessGrid)WindowManagement.LookupLogicalForm(this.headerFieldLogicalForm).Controls[0].NativeControl).DataGrid;
                 }
-                if (area2 == "LINE")
+                if (capturedArea == "LINE")
                 {
                     bgv = ((BusinessGrid)WindowManagement.LookupLogicalForm(this.linesLogicalForm).Controls[0].NativeControl).DataGrid;
                 }
@@ -819,7 +817,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
                         case "SetAddInWidth":
                             int newWidth = XmlHelper.GetNodeIntValue(parametersNode, "AddInWidth");
-                            this.OverRideInfoPaneWidth(newWidth);
+                            this.OverrideInfoPaneWidth(newWidth);
                             // The pane is widened first, so that UpdateSize sees the new layout
                             // when it applies the width.
                             this.UpdateSize(newWidth);
@@ -833,7 +831,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                             break;
 
                         case "NotifyListner":
-                            this.NotifyListner(XmlHelper.GetNodeStringValue(parametersNode, "Channel"),
+                            this.NotifyListener(XmlHelper.GetNodeStringValue(parametersNode, "Channel"),
                                 XmlHelper.GetNodeIntValue(parametersNode, "Type"),
                                 XmlHelper.GetNodeStringValue(parametersNode, "Text"));
                             break;
@@ -844,7 +842,6 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                             break;
                     }
                 }
-                doc = null;
             }
             catch (Exception e)
             {
@@ -856,7 +853,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
        
 
-        void NotifyListner(string channel, int type, string message)
+        void NotifyListener(string channel, int type, string message)
         {
             Bridge.Instance.RaiseMessage(this, channel, type, message);
         }
@@ -1006,7 +1003,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                     return;
 
                 BitmapFrame bitmapFrame = null;
-                if (m_tiffMS != null)
+                if (m_imageStream != null)
                 {
                     if (m_fileType == FileType.Tiff)
                     {
@@ -1094,7 +1091,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         private PngBitmapDecoder m_pngDecoder = null;
         private BmpBitmapDecoder m_bitmapDecoder = null;
 
-        private MemoryStream m_tiffMS = null;
+        private MemoryStream m_imageStream = null;
 
         /// <summary>
         /// The decoders read lazily from this stream, so it must stay open while an image is shown.
@@ -1102,11 +1099,11 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         /// </summary>
         private void ClearMemoryStream()
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
-            m_tiffMS.Dispose();
-            m_tiffMS = null;
+            m_imageStream.Dispose();
+            m_imageStream = null;
             GC.Collect();
             GC.WaitForFullGCComplete();
         }
@@ -1174,14 +1171,14 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
                 FileStream imageStreamSource = File.OpenRead(fullname);
 
-                m_tiffMS = new MemoryStream();
+                m_imageStream = new MemoryStream();
 
                 // Non-PDF files are copied whole into memory, so the file handle is closed right
                 // away while the decoders keep working from the buffer.
                 if (m_fileType != FileType.Pdf)
                 {
-                    m_tiffMS.SetLength(imageStreamSource.Length);
-                    imageStreamSource.Read(m_tiffMS.GetBuffer(), 0, Convert.ToInt32(imageStreamSource.Length));
+                    m_imageStream.SetLength(imageStreamSource.Length);
+                    imageStreamSource.Read(m_imageStream.GetBuffer(), 0, Convert.ToInt32(imageStreamSource.Length));
                 }
 
                 imageStreamSource.Close();
@@ -1190,29 +1187,29 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
                 if (m_fileType == FileType.Tiff)
                 {
-                    m_tiffDecoder = new TiffBitmapDecoder(m_tiffMS, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                    m_tiffDecoder = new TiffBitmapDecoder(m_imageStream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                 }
                 else if (m_fileType == FileType.Jpeg)
                 {
-                    m_jpegDecoder = new JpegBitmapDecoder(m_tiffMS, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                    m_jpegDecoder = new JpegBitmapDecoder(m_imageStream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                 }
                 else if (m_fileType == FileType.Png)
                 {
-                    m_pngDecoder = new PngBitmapDecoder(m_tiffMS, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                    m_pngDecoder = new PngBitmapDecoder(m_imageStream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                 }
                 else if (m_fileType == FileType.Bmp)
                 {
-                    m_bitmapDecoder = new BmpBitmapDecoder(m_tiffMS, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                    m_bitmapDecoder = new BmpBitmapDecoder(m_imageStream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                 }
                 else if (m_fileType == FileType.Pdf)
                 {
                     // The PDF is rendered by m_Pdf and saved as PNG into the same stream, which
                     // the PNG decoder then reads.
                     System.Drawing.Image img = m_Pdf.GetPagesAsBitmap(fullname);
-                    img.Save(m_tiffMS, System.Drawing.Imaging.ImageFormat.Png);
+                    img.Save(m_imageStream, System.Drawing.Imaging.ImageFormat.Png);
                     img.Dispose();
-                    m_tiffMS.Position = 0;
-                    m_pngDecoder = new PngBitmapDecoder(m_tiffMS, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                    m_imageStream.Position = 0;
+                    m_pngDecoder = new PngBitmapDecoder(m_imageStream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                 }
             }
 
@@ -1241,7 +1238,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         /// </summary>
         public void StartCapture()
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
                    
             GetUC().StartCapture(captureCaptionName, captureValueName);
@@ -1253,7 +1250,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         public void StopCapture()
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
             GetUC().StopCapture();
@@ -1265,7 +1262,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         public void DrawField(string fieldName, bool isValue, int top, int left, int bottom, int right)
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
             GetUC().DrawField(fieldName, isValue, top, left, bottom, right);
@@ -1277,7 +1274,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         public void RemoveField(string fieldName, bool isValue)
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
             GetUC().RemoveField(fieldName, isValue);
@@ -1289,7 +1286,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         public void RemoveAllFields()
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
             GetUC().RemoveAllFields();
@@ -1301,7 +1298,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         public void ScrollToTop()
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
             GetUC().ScrollToTop();
@@ -1313,7 +1310,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         public void ScrollToEnd()
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
             GetUC().ScrollToEnd();
@@ -1325,7 +1322,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         public void ScrollToRightEnd()
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
             GetUC().ScrollToRightEnd();
@@ -1337,7 +1334,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         public void ScrollToLeftEnd()
         {
-            if (m_tiffMS == null)
+            if (m_imageStream == null)
                 return;
 
             GetUC().ScrollToLeftEnd();
@@ -1380,8 +1377,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         {
             XmlDocument doc = new XmlDocument();
 
-            XmlDeclaration xmldecl;
-            xmldecl = doc.CreateXmlDeclaration("1.0", "UTF-8", "yes");
+            XmlDeclaration xmldecl = doc.CreateXmlDeclaration("1.0", "UTF-8", "yes");
             doc.PreserveWhitespace = false;
 
             XmlNode rootNode = doc.CreateElement("root");

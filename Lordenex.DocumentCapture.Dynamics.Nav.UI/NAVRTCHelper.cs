@@ -13,18 +13,18 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
     /// </summary>
     class NAVRTCHelper
     {
-        static Microsoft.Dynamics.Framework.UI.RowEntry lastSelectedRow = null;
+        static RowEntry lastSelectedRow = null;
 
         internal static void GetNamedForm()
         {
-            LogicalFormAdapterBase mainform = WindowManagement.LookupFormAdapter((WindowManagement.ZOrderedOpenForms())[0]);
+            LogicalFormAdapterBase mainform = WindowManagement.LookupFormAdapter(WindowManagement.ZOrderedOpenForms()[0]);
 
-            foreach (LogicalForm f1 in mainform.LogicalForm.ChildForms)
+            foreach (LogicalForm childForm in mainform.LogicalForm.ChildForms)
             {
-                if (f1.Name == "Sales Invoice Subform")
+                if (childForm.Name == "Sales Invoice Subform")
                 {
-                    f1.RowChanged += new System.EventHandler<Microsoft.Dynamics.Framework.UI.CurrentRowChangeEventArgs>(F_RowChanged);
-                    f1.ActiveControlChanged += new System.EventHandler<Microsoft.Dynamics.Framework.UI.ActiveControlChangedEventArgs>(F_ActiveControlChanged);
+                    childForm.RowChanged += new EventHandler<CurrentRowChangeEventArgs>(ChildForm_RowChanged);
+                    childForm.ActiveControlChanged += new EventHandler<ActiveControlChangedEventArgs>(ChildForm_ActiveControlChanged);
                 }
             }
 
@@ -33,13 +33,9 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         /// <summary>
         /// Keeps the most recently selected row in a static shared by every hooked subpage.
         /// </summary>
-        private static void F_RowChanged(object sender, Microsoft.Dynamics.Framework.UI.CurrentRowChangeEventArgs e)
+        private static void ChildForm_RowChanged(object sender, CurrentRowChangeEventArgs e)
         {
-            if (e.NewValue == lastSelectedRow)
-            {
-                //Do nothing
-            }
-            else
+            if (e.NewValue != lastSelectedRow)
                 lastSelectedRow = e.NewValue;
 
         }
@@ -60,7 +56,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
             }
         }
 
-        private static void F_ActiveControlChanged(object sender, Microsoft.Dynamics.Framework.UI.ActiveControlChangedEventArgs e)
+        private static void ChildForm_ActiveControlChanged(object sender, ActiveControlChangedEventArgs e)
         {
         }
 

@@ -40,7 +40,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         /// Holds the text that the zoom box or the page number box had when it last got focus. Both
         /// boxes share this one field, so whichever got focus last sets the value compared against.
         /// </summary>
-        private Object prevValue = null;
+        private string prevValue = null;
         
         public TiffViewerUC()
         {
@@ -382,7 +382,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         {
             // The zoom change event fires only when the text differs from what it held when the
             // box got focus, so tabbing through without editing raises nothing.
-            if ((string)prevValue == ZoomTextBox.Text)
+            if (prevValue == ZoomTextBox.Text)
                 return;
 
             if (OnZoomTextChanged != null)
@@ -408,7 +408,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
             // Return raises the same zoom change event as losing focus, without waiting for focus
             // to move. prevValue is not updated here.
-            if ((string)prevValue == ZoomTextBox.Text)
+            if (prevValue == ZoomTextBox.Text)
                 return;
             
             if (OnZoomTextChanged != null)
@@ -424,7 +424,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
         {
             // Same rule as the zoom box: the page number event fires only when the text changed
             // since the box got focus.
-            if ((string)prevValue == CurrPageNoTextBox.Text)
+            if (prevValue == CurrPageNoTextBox.Text)
                 return;
 
             if (OnCurrPageNoChanged != null)
