@@ -13,7 +13,7 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav
         /// Every call on this add-in goes to this one inner instance, so the value, height and
         /// event hookup set here all reach the control that CreateControl returns.
         /// </summary>
-        Dalrodex.DocumentCapture.Dynamics.Nav.DocDragAndDrop dad = new Dalrodex.DocumentCapture.Dynamics.Nav.DocDragAndDrop();
+        DocDragAndDrop dad = new DocDragAndDrop();
 
         public override bool AllowCaptionControl
         {

@@ -1,4 +1,3 @@
-using Dalrodex.DocumentCapture.Dynamics.Nav;
 using Microsoft.Dynamics.Framework.UI.Extensibility;
 using Microsoft.Dynamics.Framework.UI.Extensibility.WinForms;
 using System.Windows.Forms;

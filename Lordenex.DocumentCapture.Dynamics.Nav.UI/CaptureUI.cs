@@ -912,11 +912,11 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
             // same message twice in a row runs it once, and non-string values are ignored.
             set
             {
-                if (value is string)
+                if (value is string text)
                 {
-                    if (!string.IsNullOrEmpty((string)value) && (string)value != currentValue)
+                    if (!string.IsNullOrEmpty(text) && text != currentValue)
                     {
-                        currentValue = (string)value;
+                        currentValue = text;
                         ProcessNAVMessage();
                     }
                 }

@@ -81,7 +81,6 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Controls
                             break;
                     }
                 }
-                xmlDoc = null;
             }
             catch (Exception)
             {

@@ -43,43 +43,42 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
         /// <summary>
         /// Add a new Message Bus Socket to the Message Bus
         /// </summary>
-        /// <param name="Socket"></param>
-        public void AddSubscriber(MessageBusSocket Socket)
+        /// <param name="socket"></param>
+        public void AddSubscriber(MessageBusSocket socket)
         {
             // Bus itself is the lock object, so Add, Remove and Publish are serialized for all
             // channels, and no socket is added to a channel's list as it is dropped.
             lock (Bus)
             {
-                if (!Bus.ContainsKey(Socket.ChannelGuid))
+                if (!Bus.ContainsKey(socket.ChannelGuid))
                 {
-                    ArrayList NewArrayList = new ArrayList();
-                    Bus.Add(Socket.ChannelGuid, NewArrayList);
+                    Bus.Add(socket.ChannelGuid, new ArrayList());
                 }
 
-                Bus[Socket.ChannelGuid].Add(Socket);
+                Bus[socket.ChannelGuid].Add(socket);
             }
         }
 
         /// <summary>
         /// Remove a Message Bus Socket from the Message Bus
         /// </summary>
-        /// <param name="Socket"></param>
-        public void Unsubscribe(MessageBusSocket Socket)
+        /// <param name="socket"></param>
+        public void Unsubscribe(MessageBusSocket socket)
         {
             lock (Bus)
             {
-                if (!Bus.ContainsKey(Socket.ChannelGuid))
+                if (!Bus.ContainsKey(socket.ChannelGuid))
                 {
                     return;
                 }
 
-                Bus[Socket.ChannelGuid].Remove(Socket);
+                Bus[socket.ChannelGuid].Remove(socket);
 
-                if (Bus[Socket.ChannelGuid].Count == 0)
+                if (Bus[socket.ChannelGuid].Count == 0)
                 {
                     // The last socket leaving drops the channel; a later subscriber on the same
                     // GUID gets a new list.
-                    Bus.Remove(Socket.ChannelGuid);
+                    Bus.Remove(socket.ChannelGuid);
                 }
             }
         }
@@ -87,33 +86,33 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
         /// <summary>
         /// Deliver a Message Bus message. The Message Bus will loop through the Message Bus Sockets that are subscribed to the Channel, and deliver a message to all of them, except for the Message Bus Socket that is the sender of the message.
         /// </summary>
-        /// <param name="MessageType"></param>
-        /// <param name="MessageContent"></param>
-        /// <param name="PublisherSocket"></param>
-        public void Publish(int MessageType, string MessageContent, MessageBusSocket PublisherSocket)
+        /// <param name="messageType"></param>
+        /// <param name="messageContent"></param>
+        /// <param name="publisherSocket"></param>
+        public void Publish(int messageType, string messageContent, MessageBusSocket publisherSocket)
         {
             lock (Bus)
             {
-                if (!Bus.ContainsKey(PublisherSocket.ChannelGuid))
+                if (!Bus.ContainsKey(publisherSocket.ChannelGuid))
                 {
                     return;
                 }
 
                 // A copy, so that a socket leaving while the message is delivered moves no other
                 // socket out of the loop's way.
-                ArrayList BusArray = (ArrayList)Bus[PublisherSocket.ChannelGuid].Clone();
+                ArrayList subscribers = (ArrayList)Bus[publisherSocket.ChannelGuid].Clone();
 
-                for (int i = 0; i < BusArray.Count; i++)
+                for (int i = 0; i < subscribers.Count; i++)
                 {
-                    MessageBusSocket Subscriber = (MessageBusSocket)BusArray[i];
+                    MessageBusSocket subscriber = (MessageBusSocket)subscribers[i];
 
                     // Comparison is by reference, so the sender is skipped even if it subscribed
                     // more than once under the same channel.
-                    if (Subscriber != PublisherSocket)
+                    if (subscriber != publisherSocket)
                     {
                         // Delivery follows subscription order, and a handler that throws stops
                         // delivery to the remaining sockets.
-                        Subscriber.DeliverMessage(MessageType, MessageContent);
+                        subscriber.DeliverMessage(messageType, messageContent);
                     }
                 }
             }

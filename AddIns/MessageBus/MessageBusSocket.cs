@@ -15,13 +15,13 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.MessageBus
         /// <summary>
         /// Instantiate the Message Bus Socket and connect to the specified Channel GUID
         /// </summary>
-        /// <param name="ChannelGuid"></param>
-        public MessageBusSocket(string ChannelGuid)
+        /// <param name="channelGuid"></param>
+        public MessageBusSocket(string channelGuid)
         {
             // The channel is set before subscribing because AddSubscriber files the socket under
             // this value; changing ChannelGuid later leaves it filed under the old key, so Publish
             // and Unsubscribe look in the wrong channel.
-            this.ChannelGuid = ChannelGuid;
+            this.ChannelGuid = channelGuid;
 
             MessageBus.Instance.AddSubscriber(this);
         }

@@ -8,10 +8,9 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Page
         /// <summary>
         /// Reads the table number through the binding manager's debug view.
         /// </summary>
-        public static int GetTableID(this BindingManager BindingManager)
+        public static int GetTableID(this BindingManager bindingManager)
         {
-            var navBManDebugView = new NavBindingManagerDebugView(BindingManager.AsNavBindingManager());
-            return navBManDebugView.TableId;
+            return new NavBindingManagerDebugView(bindingManager.AsNavBindingManager()).TableId;
         }
     }
 }

@@ -43,13 +43,13 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Page
         {
             panel = new Panel();
             panel.BorderStyle = BorderStyle.None;
-            panel.MinimumSize = new System.Drawing.Size(0, 0);
-            panel.MaximumSize = new System.Drawing.Size(0, 0);
-            panel.Size = new System.Drawing.Size(0, 0);
+            panel.MinimumSize = new Size(0, 0);
+            panel.MaximumSize = new Size(0, 0);
+            panel.Size = new Size(0, 0);
 
             // The form hierarchy is unknown until the panel is parented, so hooking waits for
             // ParentChanged.
-            panel.ParentChanged += new System.EventHandler(Panel_ParentChanged);
+            panel.ParentChanged += new EventHandler(Panel_ParentChanged);
 
             return panel;
         }
@@ -70,20 +70,20 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Page
 
             // Only the frontmost open form is hooked, and only when it is the form holding this
             // panel; otherwise the attempt waits for a later call.
-            if (panel.TopLevelControl != (Microsoft.Dynamics.Framework.UI.WinForms.WindowManagement.ZOrderedOpenForms())[0]) return;
+            if (panel.TopLevelControl != WindowManagement.ZOrderedOpenForms()[0]) return;
 
-            LogicalFormAdapterBase mainform = Microsoft.Dynamics.Framework.UI.WinForms.WindowManagement.LookupFormAdapter((Microsoft.Dynamics.Framework.UI.WinForms.WindowManagement.ZOrderedOpenForms())[0]);
+            LogicalFormAdapterBase mainform = WindowManagement.LookupFormAdapter(WindowManagement.ZOrderedOpenForms()[0]);
 
             rootLogicalForm = mainform.LogicalForm;
-            rootLogicalForm.ActiveControlChanged += new System.EventHandler<Microsoft.Dynamics.Framework.UI.ActiveControlChangedEventArgs>(this.RootLogicalForm_ActiveControlChanged);
+            rootLogicalForm.ActiveControlChanged += new EventHandler<ActiveControlChangedEventArgs>(this.RootLogicalForm_ActiveControlChanged);
             // Subpage subscriptions that throw are skipped so the remaining subpages still get
             // hooked.
-            foreach (LogicalForm f1 in mainform.LogicalForm.ChildForms)
+            foreach (LogicalForm childForm in mainform.LogicalForm.ChildForms)
             {
                 try
                 {
-                    f1.RowChanged += new System.EventHandler<Microsoft.Dynamics.Framework.UI.CurrentRowChangeEventArgs>(this.F_RowChanged);
-                    f1.ActiveControlChanged += new System.EventHandler<Microsoft.Dynamics.Framework.UI.ActiveControlChangedEventArgs>(this.F_ActiveControlChanged);
+                    childForm.RowChanged += new EventHandler<CurrentRowChangeEventArgs>(this.ChildForm_RowChanged);
+                    childForm.ActiveControlChanged += new EventHandler<ActiveControlChangedEventArgs>(this.ChildForm_ActiveControlChanged);
                 }
                 catch
                 {
@@ -99,27 +99,27 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Page
         /// </summary>
         private void RootLogicalForm_ActiveControlChanged(object sender, ActiveControlChangedEventArgs e)
         {
-            LogicalForm lf = (LogicalForm)sender;
+            LogicalForm logicalForm = (LogicalForm)sender;
             if (!e.HasRowChanged)
             {
-                if ((lf.Name != LastActivePage))
+                if (logicalForm.Name != LastActivePage)
                 {
                     this.SendActiveRecordChange(sender);
                 }
             }
         }
 
-        private void F_RowChanged(object sender, CurrentRowChangeEventArgs e)
+        private void ChildForm_RowChanged(object sender, CurrentRowChangeEventArgs e)
         {
             // Reports only a move between two existing rows, never onto a draft (new) row or one
             // being deleted.
-            if (e.OldValue != null & e.NewValue != null && e.NewValue.Draft == false && e.NewValue.Deleting == false)
+            if (e.OldValue != null && e.NewValue != null && e.NewValue.Draft == false && e.NewValue.Deleting == false)
             {
                 this.SendActiveRecordChange(sender);
             }
         }
 
-        private void F_ActiveControlChanged(object sender, ActiveControlChangedEventArgs e)
+        private void ChildForm_ActiveControlChanged(object sender, ActiveControlChangedEventArgs e)
         {
             this.SendActiveRecordChange(sender);
         }
@@ -133,39 +133,39 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Page
         {
             try
             {
-                LogicalForm lf = (LogicalForm)sender;
+                LogicalForm logicalForm = (LogicalForm)sender;
 
-                var currentRowEntry = lf.BindingManager.CurrentRow.AsNavRowEntry();
-                string Position = "";
-                string CurrentPage = "";
-                int CurrentTableID = 0;
-                int rPos = 0;
+                var currentRowEntry = logicalForm.BindingManager.CurrentRow.AsNavRowEntry();
+                string position = "";
+                string currentPage = "";
+                int currentTableID = 0;
+                int fieldNo = 0;
 
-                if (currentRowEntry != null && lf.ActiveControl != null && Int32.TryParse(lf.ActiveControl.ColumnBinder.Name, out rPos))
+                if (currentRowEntry != null && logicalForm.ActiveControl != null && Int32.TryParse(logicalForm.ActiveControl.ColumnBinder.Name, out fieldNo))
                 {
-                    CurrentPage = lf.Name;
-                    Position = currentRowEntry.GetPosition();
-                    CurrentTableID = lf.BindingManager.GetTableID();
+                    currentPage = logicalForm.Name;
+                    position = currentRowEntry.GetPosition();
+                    currentTableID = logicalForm.BindingManager.GetTableID();
 
                     XmlDocument dataEntry = this.CreateXmlDocument("ActiveRecordChanged");
-                    XmlHelper.SetNodeValue(dataEntry, dataEntry.DocumentElement, "ActivePageName", CurrentPage);
-                    XmlHelper.SetNodeValue(dataEntry, dataEntry.DocumentElement, "ActiveRecordPosition", Position);
-                    XmlHelper.SetNodeValue(dataEntry, dataEntry.DocumentElement, "ActiveTableID", CurrentTableID);
+                    XmlHelper.SetNodeValue(dataEntry, dataEntry.DocumentElement, "ActivePageName", currentPage);
+                    XmlHelper.SetNodeValue(dataEntry, dataEntry.DocumentElement, "ActiveRecordPosition", position);
+                    XmlHelper.SetNodeValue(dataEntry, dataEntry.DocumentElement, "ActiveTableID", currentTableID);
                     // Event id 1 carries the XML text of the message document.
                     if (this.ControlAddIn != null)
                         this.ControlAddIn(1, dataEntry.InnerXml);
                 }
                 else
                 {
-                    LastActivePage = lf.Name;
+                    LastActivePage = logicalForm.Name;
                     return;
                 }
 
                 // The last page is updated on both paths, so the root-level page comparison uses
                 // whatever page was seen last.
-                LastActivePage = lf.Name;
-                LastActivePosition = Position;
-                LastActiveTableID = CurrentTableID;
+                LastActivePage = logicalForm.Name;
+                LastActivePosition = position;
+                LastActiveTableID = currentTableID;
             }
             catch (Exception)
             {
@@ -184,9 +184,9 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Page
             get { return currentValue; }
             set
             {
-                if ((value is string) && (!string.IsNullOrEmpty(value as string)) && (((string)value) != currentValue))
+                if (value is string text && !string.IsNullOrEmpty(text) && text != currentValue)
                 {
-                    currentValue = (string)value;
+                    currentValue = text;
                     ProcessNAVMessage();
                 }
 
@@ -199,7 +199,7 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Page
         /// </summary>
         public bool HasValueChanged
         {
-            get { return (false); }
+            get { return false; }
         }
 
         private void ProcessNAVMessage()
@@ -214,13 +214,13 @@ namespace Dalrodex.DocumentCapture.Dynamics.Nav.Page
         private XmlDocument CreateXmlDocument(string command)
         {
             XmlDocument document = new XmlDocument();
-            XmlDeclaration newChild = document.CreateXmlDeclaration("1.0", "UTF-8", "yes");
+            XmlDeclaration declaration = document.CreateXmlDeclaration("1.0", "UTF-8", "yes");
             document.PreserveWhitespace = false;
             XmlNode node = document.CreateElement("root");
             document.AppendChild(node);
             // The declaration must come before the root element, so it is inserted ahead of it
             // after the root is added.
-            document.InsertBefore(newChild, node);
+            document.InsertBefore(declaration, node);
             XmlHelper.SetNodeValue(document, document.DocumentElement, "Command", command);
             return document;
         }

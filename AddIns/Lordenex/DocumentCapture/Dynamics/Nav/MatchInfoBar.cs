@@ -115,7 +115,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
             {
                 // Null, empty and unchanged messages are ignored, so the host can resend the same
                 // value without the fields being reset.
-                if (value != null && !String.IsNullOrEmpty(value) && value != currentValue)
+                if (!String.IsNullOrEmpty(value) && value != currentValue)
                 {
                     this.currentValue = value;
                     ProcessNAVMessage();
@@ -152,8 +152,6 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                         break;
                 }
             }
-
-            xmlDoc = null;
         }
     }
 }
