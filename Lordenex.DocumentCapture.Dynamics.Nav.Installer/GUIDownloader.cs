@@ -33,8 +33,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
 
 				progress = new ProgressForm();
 				progress.StartPosition = FormStartPosition.CenterParent;
-				progress.SetCaption(String.Format("Downloading"));
-				progress.SetProgess(0);
+				progress.SetCaption("Downloading");
+				progress.SetProgress(0);
 				progress.FormClosed += Progress_FormClosed;
 				progress.ShowDialog();
 
@@ -54,8 +54,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
 		{
 			try
 			{
-				progress.SetCaption(String.Format("Extracting"));
-				progress.SetProgess(0);
+				progress.SetCaption("Extracting");
+				progress.SetProgress(0);
 				using (zip = ZipFile.Read(zipFilePath))
 				{
 					zip.ExtractProgress += Zip_ExtractProgress;
@@ -71,14 +71,14 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
 
 		private static void Zip_ExtractProgress(object sender, ExtractProgressEventArgs e)
 		{
-			double p = 0;
+			double percent = 0;
 			switch (e.EventType)
 			{
 				case ZipProgressEventType.Extracting_AfterExtractEntry:
-					double x = e.EntriesExtracted;
-					double y = e.EntriesTotal;
-					p = Math.Round((x / y) * 100);
-					progress.SetProgess((int)p);
+					double extracted = e.EntriesExtracted;
+					double total = e.EntriesTotal;
+					percent = Math.Round((extracted / total) * 100);
+					progress.SetProgress((int)percent);
 					break;
 				case ZipProgressEventType.Extracting_AfterExtractAll:
 					Completed = true;
@@ -98,17 +98,17 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
 				UnzipFile(tempPath, targetFolder);
 			else
 			{
-				progress.SetProgess(100);
+				progress.SetProgress(100);
 				progress.SetCaption(e.Error.Message);
 			}
 		}
 
 		private static void Client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
 		{
-			var p = double.Parse(e.BytesReceived.ToString());
-			var s = double.Parse(e.TotalBytesToReceive.ToString());
-			double x = Math.Round((p / s) * 100);
-			progress.SetProgess((int)x);
+			double received = e.BytesReceived;
+			double total = e.TotalBytesToReceive;
+			double percent = Math.Round((received / total) * 100);
+			progress.SetProgress((int)percent);
 		}
 	}
 }

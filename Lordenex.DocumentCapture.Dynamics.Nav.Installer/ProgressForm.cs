@@ -35,7 +35,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         /// <summary>
         /// Percent done; values outside 0 to 100 show as the nearer end.
         /// </summary>
-        public void SetProgess(int percent)
+        public void SetProgress(int percent)
         {
             progressBar.Value = Math.Max(0, Math.Min(100, percent));
         }
