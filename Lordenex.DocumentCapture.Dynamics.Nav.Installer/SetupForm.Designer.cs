@@ -54,10 +54,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.pictureBox2 = new System.Windows.Forms.PictureBox();
             this.pictureBox7 = new System.Windows.Forms.PictureBox();
             this.pictureBox3 = new System.Windows.Forms.PictureBox();
-            this.panelGenric = new System.Windows.Forms.Panel();
+            this.panelGeneric = new System.Windows.Forms.Panel();
             this.labelGenericText = new System.Windows.Forms.Label();
             this.pictureBox9 = new System.Windows.Forms.PictureBox();
-            this.labelGenricTitle = new System.Windows.Forms.Label();
+            this.labelGenericTitle = new System.Windows.Forms.Label();
             this.pictureBox13 = new System.Windows.Forms.PictureBox();
             this.panelABBYY = new System.Windows.Forms.Panel();
             this.checkBoxStartLicenseManager = new System.Windows.Forms.CheckBox();
@@ -71,7 +71,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.label12 = new System.Windows.Forms.Label();
             this.label13 = new System.Windows.Forms.Label();
             this.pictureBox17 = new System.Windows.Forms.PictureBox();
-            this.panelGenricRTC = new System.Windows.Forms.Panel();
+            this.panelGenericRTC = new System.Windows.Forms.Panel();
             this.radioBC365Spring2019 = new System.Windows.Forms.RadioButton();
             this.radioBC365Fall2018 = new System.Windows.Forms.RadioButton();
             this.radioRTC2018 = new System.Windows.Forms.RadioButton();
@@ -82,8 +82,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.radioRTC2013 = new System.Windows.Forms.RadioButton();
             this.radioRTC2009 = new System.Windows.Forms.RadioButton();
             this.label5 = new System.Windows.Forms.Label();
-            this.labelGenricRTCText = new System.Windows.Forms.Label();
-            this.labelGenricRTCTitle = new System.Windows.Forms.Label();
+            this.labelGenericRTCText = new System.Windows.Forms.Label();
+            this.labelGenericRTCTitle = new System.Windows.Forms.Label();
             this.pictureBox20 = new System.Windows.Forms.PictureBox();
             this.linkExit = new System.Windows.Forms.LinkLabel();
             this.linkInstall = new System.Windows.Forms.LinkLabel();
@@ -104,14 +104,14 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox7)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox3)).BeginInit();
-            this.panelGenric.SuspendLayout();
+            this.panelGeneric.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox9)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox13)).BeginInit();
             this.panelABBYY.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox12)).BeginInit();
             this.panelDCService.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox17)).BeginInit();
-            this.panelGenricRTC.SuspendLayout();
+            this.panelGenericRTC.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox20)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox6)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox21)).BeginInit();
@@ -443,17 +443,17 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.pictureBox3.TabIndex = 15;
             this.pictureBox3.TabStop = false;
             // 
-            // panelGenric
+            // panelGeneric
             // 
-            this.panelGenric.BackColor = System.Drawing.Color.White;
-            this.panelGenric.Controls.Add(this.labelGenericText);
-            this.panelGenric.Controls.Add(this.pictureBox9);
-            this.panelGenric.Controls.Add(this.labelGenricTitle);
-            this.panelGenric.Controls.Add(this.pictureBox13);
-            this.panelGenric.Location = new System.Drawing.Point(17, 409);
-            this.panelGenric.Name = "panelGenric";
-            this.panelGenric.Size = new System.Drawing.Size(580, 270);
-            this.panelGenric.TabIndex = 35;
+            this.panelGeneric.BackColor = System.Drawing.Color.White;
+            this.panelGeneric.Controls.Add(this.labelGenericText);
+            this.panelGeneric.Controls.Add(this.pictureBox9);
+            this.panelGeneric.Controls.Add(this.labelGenericTitle);
+            this.panelGeneric.Controls.Add(this.pictureBox13);
+            this.panelGeneric.Location = new System.Drawing.Point(17, 409);
+            this.panelGeneric.Name = "panelGeneric";
+            this.panelGeneric.Size = new System.Drawing.Size(580, 270);
+            this.panelGeneric.TabIndex = 35;
             // 
             // labelGenericText
             // 
@@ -475,16 +475,16 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.pictureBox9.TabIndex = 33;
             this.pictureBox9.TabStop = false;
             // 
-            // labelGenricTitle
+            // labelGenericTitle
             // 
-            this.labelGenricTitle.AutoSize = true;
-            this.labelGenricTitle.BackColor = System.Drawing.Color.White;
-            this.labelGenricTitle.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.labelGenricTitle.Location = new System.Drawing.Point(14, 11);
-            this.labelGenricTitle.Name = "labelGenricTitle";
-            this.labelGenricTitle.Size = new System.Drawing.Size(40, 14);
-            this.labelGenricTitle.TabIndex = 2;
-            this.labelGenricTitle.Text = "TITLE";
+            this.labelGenericTitle.AutoSize = true;
+            this.labelGenericTitle.BackColor = System.Drawing.Color.White;
+            this.labelGenericTitle.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelGenericTitle.Location = new System.Drawing.Point(14, 11);
+            this.labelGenericTitle.Name = "labelGenericTitle";
+            this.labelGenericTitle.Size = new System.Drawing.Size(40, 14);
+            this.labelGenericTitle.TabIndex = 2;
+            this.labelGenericTitle.Text = "TITLE";
             // 
             // pictureBox13
             // 
@@ -635,26 +635,26 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.pictureBox17.TabIndex = 14;
             this.pictureBox17.TabStop = false;
             // 
-            // panelGenricRTC
+            // panelGenericRTC
             // 
-            this.panelGenricRTC.BackColor = System.Drawing.Color.White;
-            this.panelGenricRTC.Controls.Add(this.radioBC365Spring2019);
-            this.panelGenricRTC.Controls.Add(this.radioBC365Fall2018);
-            this.panelGenricRTC.Controls.Add(this.radioRTC2018);
-            this.panelGenricRTC.Controls.Add(this.radioRTC2017);
-            this.panelGenricRTC.Controls.Add(this.radioRTC2016);
-            this.panelGenricRTC.Controls.Add(this.radioRTC2015);
-            this.panelGenricRTC.Controls.Add(this.radioRTC2013R2);
-            this.panelGenricRTC.Controls.Add(this.radioRTC2013);
-            this.panelGenricRTC.Controls.Add(this.radioRTC2009);
-            this.panelGenricRTC.Controls.Add(this.label5);
-            this.panelGenricRTC.Controls.Add(this.labelGenricRTCText);
-            this.panelGenricRTC.Controls.Add(this.labelGenricRTCTitle);
-            this.panelGenricRTC.Controls.Add(this.pictureBox20);
-            this.panelGenricRTC.Location = new System.Drawing.Point(619, 639);
-            this.panelGenricRTC.Name = "panelGenricRTC";
-            this.panelGenricRTC.Size = new System.Drawing.Size(580, 270);
-            this.panelGenricRTC.TabIndex = 40;
+            this.panelGenericRTC.BackColor = System.Drawing.Color.White;
+            this.panelGenericRTC.Controls.Add(this.radioBC365Spring2019);
+            this.panelGenericRTC.Controls.Add(this.radioBC365Fall2018);
+            this.panelGenericRTC.Controls.Add(this.radioRTC2018);
+            this.panelGenericRTC.Controls.Add(this.radioRTC2017);
+            this.panelGenericRTC.Controls.Add(this.radioRTC2016);
+            this.panelGenericRTC.Controls.Add(this.radioRTC2015);
+            this.panelGenericRTC.Controls.Add(this.radioRTC2013R2);
+            this.panelGenericRTC.Controls.Add(this.radioRTC2013);
+            this.panelGenericRTC.Controls.Add(this.radioRTC2009);
+            this.panelGenericRTC.Controls.Add(this.label5);
+            this.panelGenericRTC.Controls.Add(this.labelGenericRTCText);
+            this.panelGenericRTC.Controls.Add(this.labelGenericRTCTitle);
+            this.panelGenericRTC.Controls.Add(this.pictureBox20);
+            this.panelGenericRTC.Location = new System.Drawing.Point(619, 639);
+            this.panelGenericRTC.Name = "panelGenericRTC";
+            this.panelGenericRTC.Size = new System.Drawing.Size(580, 270);
+            this.panelGenericRTC.TabIndex = 40;
             // 
             // radioBC365Fall2018
             // 
@@ -755,27 +755,27 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.label5.TabIndex = 35;
             this.label5.Text = "Please select the version to install";
             // 
-            // labelGenricRTCText
+            // labelGenericRTCText
             // 
-            this.labelGenricRTCText.AutoSize = true;
-            this.labelGenricRTCText.BackColor = System.Drawing.Color.White;
-            this.labelGenricRTCText.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.labelGenricRTCText.Location = new System.Drawing.Point(14, 41);
-            this.labelGenricRTCText.Name = "labelGenricRTCText";
-            this.labelGenricRTCText.Size = new System.Drawing.Size(31, 13);
-            this.labelGenricRTCText.TabIndex = 34;
-            this.labelGenricRTCText.Text = "TEXT";
+            this.labelGenericRTCText.AutoSize = true;
+            this.labelGenericRTCText.BackColor = System.Drawing.Color.White;
+            this.labelGenericRTCText.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelGenericRTCText.Location = new System.Drawing.Point(14, 41);
+            this.labelGenericRTCText.Name = "labelGenericRTCText";
+            this.labelGenericRTCText.Size = new System.Drawing.Size(31, 13);
+            this.labelGenericRTCText.TabIndex = 34;
+            this.labelGenericRTCText.Text = "TEXT";
             // 
-            // labelGenricRTCTitle
+            // labelGenericRTCTitle
             // 
-            this.labelGenricRTCTitle.AutoSize = true;
-            this.labelGenricRTCTitle.BackColor = System.Drawing.Color.White;
-            this.labelGenricRTCTitle.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.labelGenricRTCTitle.Location = new System.Drawing.Point(14, 11);
-            this.labelGenricRTCTitle.Name = "labelGenricRTCTitle";
-            this.labelGenricRTCTitle.Size = new System.Drawing.Size(40, 14);
-            this.labelGenricRTCTitle.TabIndex = 2;
-            this.labelGenricRTCTitle.Text = "TITLE";
+            this.labelGenericRTCTitle.AutoSize = true;
+            this.labelGenericRTCTitle.BackColor = System.Drawing.Color.White;
+            this.labelGenericRTCTitle.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelGenericRTCTitle.Location = new System.Drawing.Point(14, 11);
+            this.labelGenericRTCTitle.Name = "labelGenericRTCTitle";
+            this.labelGenericRTCTitle.Size = new System.Drawing.Size(40, 14);
+            this.labelGenericRTCTitle.TabIndex = 2;
+            this.labelGenericRTCTitle.Text = "TITLE";
             // 
             // pictureBox20
             // 
@@ -954,10 +954,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.Controls.Add(this.linkBack);
             this.Controls.Add(this.linkInstall);
             this.Controls.Add(this.linkExit);
-            this.Controls.Add(this.panelGenricRTC);
+            this.Controls.Add(this.panelGenericRTC);
             this.Controls.Add(this.panelDCService);
             this.Controls.Add(this.panelABBYY);
-            this.Controls.Add(this.panelGenric);
+            this.Controls.Add(this.panelGeneric);
             this.Controls.Add(this.panelMain);
             this.Controls.Add(this.pictureBox1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
@@ -968,7 +968,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Document Capture Setup";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.SetupForm_Load);
             this.panelMain.ResumeLayout(false);
             this.panelMain.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox5)).EndInit();
@@ -977,8 +977,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox7)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox3)).EndInit();
-            this.panelGenric.ResumeLayout(false);
-            this.panelGenric.PerformLayout();
+            this.panelGeneric.ResumeLayout(false);
+            this.panelGeneric.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox9)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox13)).EndInit();
             this.panelABBYY.ResumeLayout(false);
@@ -987,8 +987,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             this.panelDCService.ResumeLayout(false);
             this.panelDCService.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox17)).EndInit();
-            this.panelGenricRTC.ResumeLayout(false);
-            this.panelGenricRTC.PerformLayout();
+            this.panelGenericRTC.ResumeLayout(false);
+            this.panelGenericRTC.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox20)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox6)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox21)).EndInit();
@@ -1030,9 +1030,9 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         private System.Windows.Forms.LinkLabel linkInstallationWebApproval;
         private System.Windows.Forms.LinkLabel linkDocInstallation;
         private System.Windows.Forms.Panel panelMain;
-        private System.Windows.Forms.Panel panelGenric;
+        private System.Windows.Forms.Panel panelGeneric;
         private System.Windows.Forms.PictureBox pictureBox9;
-        private System.Windows.Forms.Label labelGenricTitle;
+        private System.Windows.Forms.Label labelGenericTitle;
         private System.Windows.Forms.PictureBox pictureBox13;
         private System.Windows.Forms.Panel panelABBYY;
         private System.Windows.Forms.Label label8;
@@ -1046,10 +1046,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         private System.Windows.Forms.Label label12;
         private System.Windows.Forms.Label label13;
         private System.Windows.Forms.PictureBox pictureBox17;
-        private System.Windows.Forms.Panel panelGenricRTC;
+        private System.Windows.Forms.Panel panelGenericRTC;
         private System.Windows.Forms.Label label5;
-        private System.Windows.Forms.Label labelGenricRTCText;
-        private System.Windows.Forms.Label labelGenricRTCTitle;
+        private System.Windows.Forms.Label labelGenericRTCText;
+        private System.Windows.Forms.Label labelGenericRTCTitle;
         private System.Windows.Forms.PictureBox pictureBox20;
         private System.Windows.Forms.PictureBox pictureBox1;
         private System.Windows.Forms.LinkLabel linkExit;

@@ -19,7 +19,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             {
                 get
                 {
-                    if (SetupForm.Is64BitSytem)
+                    if (SetupForm.Is64BitSystem)
                         return x64InstallPath;
                     else
                         return x86InstallPath;
@@ -89,7 +89,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             {
                 get
                 {
-                    if (SetupForm.Is64BitSytem)
+                    if (SetupForm.Is64BitSystem)
                         return x64InstallPath;
                     else
                         return x86InstallPath;
@@ -161,7 +161,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         //end
 
         InstallAction installAction;
-        protected static bool Is64BitSytem = (IntPtr.Size == 8);
+        protected static bool Is64BitSystem = (IntPtr.Size == 8);
         #region startup code
         public SetupForm()
         {
@@ -193,7 +193,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         private void linkInstallClassicComp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             UpdateGenericTitleAndText("Dynamics NAV Classic Client - Components");
-            ShowPanel(panelGenric, false);
+            ShowPanel(panelGeneric, false);
             installAction = new InstallAction(() => {
                 StartProcess(GetMsiName(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\Client\\Classic\\Components\\"), "/qb");
                 ShowPanel(panelMain, true);
@@ -205,7 +205,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         private void linkInstallClassicScanner_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             UpdateGenericTitleAndText("Dynamics NAV Classic Client - Scanner Components");
-            ShowPanel(panelGenric, false);
+            ShowPanel(panelGeneric, false);
 
             installAction = new InstallAction(() =>
             {
@@ -217,7 +217,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         private void linkInstallRTCComp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             UpdateGenericRTCTitleAndText("Dynamics NAV RoleTailored Client - Components");
-            ShowPanel(panelGenricRTC, false);
+            ShowPanel(panelGenericRTC, false);
 
             installAction = new InstallAction(() =>
             {
@@ -252,7 +252,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         private void linkInstallRTCScanner_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             UpdateGenericRTCTitleAndText("Dynamics NAV RoleTailored Client - Scanner Components ");
-            ShowPanel(panelGenricRTC, false);
+            ShowPanel(panelGenericRTC, false);
             installAction = new InstallAction(() => {
                 if (radioRTC2009.Checked)
                     StartProcess(GetSetupName(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\Client\\RTC 2009\\Scanner Components\\"), "/v/qb");
@@ -264,7 +264,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                     StartProcess(GetSetupName(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\Client\\RTC 2015\\Scanner Components\\"), "/v/qb");
                 else if (radioRTC2016.Checked || radioRTC2017.Checked || radioRTC2018.Checked || radioBC365Fall2018.Checked || radioBC365Spring2019.Checked)
                 {
-                    if (Is64BitSytem)
+                    if (Is64BitSystem)
                     {
                         string title = "";
                         if (radioRTC2016.Checked)
@@ -288,7 +288,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
-                        if (!Is64BitSytem)
+                        if (!Is64BitSystem)
                             installAction();
                         return;
                     }
@@ -301,7 +301,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
-                        if (!Is64BitSytem)
+                        if (!Is64BitSystem)
                             installAction();
                         return;
                     }
@@ -314,7 +314,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
-                        if (!Is64BitSytem)
+                        if (!Is64BitSystem)
                             installAction();
                         return;
                     }
@@ -326,7 +326,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
-                        if (!Is64BitSytem)
+                        if (!Is64BitSystem)
                             installAction();
                         return;
                     }
@@ -338,7 +338,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             ShowPanel(panelMain, true);
                         }
                         );
-                        if (!Is64BitSytem)
+                        if (!Is64BitSystem)
                             installAction();
                         return;
                     }
@@ -356,7 +356,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         private void linkInstallRTCServer_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             UpdateGenericRTCTitleAndText("Dynamics NAV Server - Components");
-            ShowPanel(panelGenricRTC, false);
+            ShowPanel(panelGenericRTC, false);
 
             installAction = new InstallAction(() =>
             {
@@ -388,20 +388,20 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             );
 
         }
-        private void UpdateGenericTitleAndText(string p)
+        private void UpdateGenericTitleAndText(string name)
         {
-            labelGenricTitle.Text = "Ready to Install " + p;
-            labelGenericText.Text = "This will install " + p;
+            labelGenericTitle.Text = "Ready to Install " + name;
+            labelGenericText.Text = "This will install " + name;
         }
         private void UpdateWarningTitleAndText(string title, string text)
         {
             labelWarningTitle.Text = string.Format("Important Information for {0}", title);          
             textWarningText.Text = text;
         }
-        private void UpdateGenericRTCTitleAndText(string p)
+        private void UpdateGenericRTCTitleAndText(string name)
         {
-            labelGenricRTCTitle.Text = "Ready to Install " + p;
-            labelGenricRTCText.Text = "This will install " + p;
+            labelGenericRTCTitle.Text = "Ready to Install " + name;
+            labelGenericRTCText.Text = "This will install " + name;
         }
         private void linkInstallDCService_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
@@ -512,10 +512,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                 return System.IO.Directory.Exists(Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFilesX86)) ? x86Path : x64Path;
             }
         }
-        private bool UnInstallOldAbbyVersion(int Version)
+        private bool UninstallOldAbbyyVersion(int version)
         {
             string installPath = String.Empty;
-            switch (Version)
+            switch (version)
             {
                 case 10:
                     installPath = FRE10InstallPath + "\\Bin\\FREngine.dll";
@@ -539,8 +539,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                 Environment.NewLine + "Please write down the S/N for ABBYY FineReader as you will need to activate this after the installtion." +
                 Environment.NewLine + Environment.NewLine + "The ABBYY License Manager will open so you can see the S/N.",
                 "ABBYY FineReader S/N", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-            StartService(String.Format("ABBYY.Licensing.FineReaderEngine.Windows.{0}.0", Version));
-            switch (Version)
+            StartService(String.Format("ABBYY.Licensing.FineReaderEngine.Windows.{0}.0", version));
+            switch (version)
             {
                 case 10:
                     StartProcess(FRE10InstallPath + "\\Bin\\LicenseManager.exe");
@@ -553,7 +553,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                     break;
             }
             StopService("Document Capture");
-            switch (Version)
+            switch (version)
             {
                 case 10:
                     StopService("ABBYY.Licensing.FineReaderEngine.Windows.10.0");
@@ -568,7 +568,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
             if (MessageBox.Show("Did you write down the ABBYY FineReader S/N and do you want to continue?", "ABBYY FineReader S/N", MessageBoxButtons.YesNo,
                  MessageBoxIcon.Question) == DialogResult.No)
                 return false;
-            switch (Version)
+            switch (version)
             {
                 case 10:
                     StartProcess(sourceUnInstallPath + "\\setup.exe", String.Format("/qb /v SN=FRE10-SERIAL-NUMBER DeinstallRuntime=Yes INSTALLDIR=\"{0}\"", FRE10InstallPath));
@@ -624,7 +624,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         private void linkABBYY_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             ShowPanel(panelABBYY, false);
-            int InstallVersion = 10;
+            int installVersion = 10;
             installAction = new InstallAction(() =>
             {
                 if (!System.IO.File.Exists(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\setup.exe"))
@@ -634,41 +634,41 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                         return;
                 }
                 if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\ABBYY SDK\\10"))
-                    InstallVersion = 10;
+                    installVersion = 10;
                 if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\ABBYY SDK\\11"))
-                    InstallVersion = 11;
+                    installVersion = 11;
                 if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\ABBYY SDK\\12"))
-                    InstallVersion = 12;
-                if (UnInstallOldAbbyVersion(InstallVersion))
+                    installVersion = 12;
+                if (UninstallOldAbbyyVersion(installVersion))
                 {
-                    string Properties = String.Empty;
-                    switch (InstallVersion)
+                    string arguments = String.Empty;
+                    switch (installVersion)
                     {
                         case 10:
                             if (!StartProcess(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\setup.exe", String.Format("/qb /v SN=FRE10-SERIAL-NUMBER INSTALLDIR=\"{0}\"", FRE10InstallPath)))
                                 return;
                             break;
                         case 11:
-                            if (Is64BitSytem)
-                                Properties = String.Format("/qb /v REGISTERCOM=\"Force\" SN=FRE11-SERIAL-NUMBER INSTALLDIR=\"{0}\" ARCH=x64", FRE11InstallInfo.DefaultInstallPath);
+                            if (Is64BitSystem)
+                                arguments = String.Format("/qb /v REGISTERCOM=\"Force\" SN=FRE11-SERIAL-NUMBER INSTALLDIR=\"{0}\" ARCH=x64", FRE11InstallInfo.DefaultInstallPath);
                             else
-                                Properties = String.Format("/qb /v REGISTERCOM=\"Force\" SN=FRE11-SERIAL-NUMBER INSTALLDIR=\"{0}\" ARCH=x86", FRE11InstallInfo.DefaultInstallPath);
-                            if (!StartProcess(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\setup.exe", Properties))
+                                arguments = String.Format("/qb /v REGISTERCOM=\"Force\" SN=FRE11-SERIAL-NUMBER INSTALLDIR=\"{0}\" ARCH=x86", FRE11InstallInfo.DefaultInstallPath);
+                            if (!StartProcess(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\setup.exe", arguments))
                                 return;
                             break;
                         case 12:
-                            if (Is64BitSytem)
-                                Properties = String.Format("/qb /v REGISTERCOM=\"Force\" INSTALLDIR=\"{0}\" ARCH=x64", FRE12InstallInfo.DefaultInstallPath);
+                            if (Is64BitSystem)
+                                arguments = String.Format("/qb /v REGISTERCOM=\"Force\" INSTALLDIR=\"{0}\" ARCH=x64", FRE12InstallInfo.DefaultInstallPath);
                             else
-                                Properties = String.Format("/qb /v REGISTERCOM=\"Force\" INSTALLDIR=\"{0}\" ARCH=x86", FRE12InstallInfo.DefaultInstallPath);
-                            if (!StartProcess(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\setup.exe", Properties))
+                                arguments = String.Format("/qb /v REGISTERCOM=\"Force\" INSTALLDIR=\"{0}\" ARCH=x86", FRE12InstallInfo.DefaultInstallPath);
+                            if (!StartProcess(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\ABBYY FineReader\\setup.exe", arguments))
                                 return;
                             break;
                     }
                     if (checkBoxStartLicenseManager.Checked)
                     {
                         string licenseManagerExe = String.Empty;
-                        switch (InstallVersion)
+                        switch (installVersion)
                         {
                             case 10:
                                 licenseManagerExe = FRE10InstallPath + "\\Bin\\LicenseManager.exe";
@@ -684,21 +684,21 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
                             MessageBox.Show("Unable to start ABBYY License Manager");
                         else
                         {
-                            string freLMname = String.Empty;
-                            switch (InstallVersion)
+                            string licenseManagerServiceName = String.Empty;
+                            switch (installVersion)
                             {
                                 case 10:
-                                    freLMname = "ABBYY.Licensing.FineReaderEngine.Windows.10.0";
+                                    licenseManagerServiceName = "ABBYY.Licensing.FineReaderEngine.Windows.10.0";
                                     break;
                                 case 11:
-                                    freLMname = "ABBYY.Licensing.FineReaderEngine.Windows.11.0";
+                                    licenseManagerServiceName = "ABBYY.Licensing.FineReaderEngine.Windows.11.0";
                                     break;
                                 case 12:
-                                    freLMname = "ABBYY.Licensing.FineReaderEngine.Windows.12.0";
+                                    licenseManagerServiceName = "ABBYY.Licensing.FineReaderEngine.Windows.12.0";
                                     break;
                             }
                             ServiceController sc = (from s in ServiceController.GetServices()
-                                                    where s.ServiceName == freLMname
+                                                    where s.ServiceName == licenseManagerServiceName
                                                     select s).SingleOrDefault();
                             if (sc != null && sc.Status == ServiceControllerStatus.Stopped)
                             {
@@ -738,15 +738,15 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav.Installer
         }
         #endregion
         #region Forms Moving etc.
-        private void Form1_Load(object sender, EventArgs e)
+        private void SetupForm_Load(object sender, EventArgs e)
         {
             this.Width = pictureBox1.Width;
             this.Height = pictureBox1.Height;
         }
         private void ShowPanel(Panel panel, bool main)
         {
-            panelGenric.Visible = false;
-            panelGenricRTC.Visible = false;
+            panelGeneric.Visible = false;
+            panelGenericRTC.Visible = false;
             panelABBYY.Visible = false;
             panelDCService.Visible = false;
             panelMain.Visible = false;

@@ -80,13 +80,13 @@ namespace DocumentCapture.Tests
                     Assert.False(Shows(setup, "linkInstall"));
 
                     Click(setup, "linkInstallRTCServer");
-                    Assert.True(Shows(setup, "panelGenricRTC"));
+                    Assert.True(Shows(setup, "panelGenericRTC"));
                     Assert.False(Shows(setup, "panelMain"));
                     Assert.True(Shows(setup, "linkInstall"));
 
                     Click(setup, "linkBack");
                     Assert.True(Shows(setup, "panelMain"));
-                    Assert.False(Shows(setup, "panelGenricRTC"));
+                    Assert.False(Shows(setup, "panelGenericRTC"));
                     Assert.False(Shows(setup, "linkBack"));
                 }
             });
@@ -107,7 +107,7 @@ namespace DocumentCapture.Tests
         [Fact]
         public void OnA32BitSystemOneInstallRunsTheScannerComponentsOfALaterVersion()
         {
-            FieldInfo is64BitSystem = typeof(SetupForm).GetField("Is64BitSytem", BindingFlags.Static | BindingFlags.NonPublic);
+            FieldInfo is64BitSystem = typeof(SetupForm).GetField("Is64BitSystem", BindingFlags.Static | BindingFlags.NonPublic);
             object was = is64BitSystem.GetValue(null);
             is64BitSystem.SetValue(null, false);
             try
