@@ -110,16 +110,16 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
                 tiffViewerUC = new TiffViewerUC();
                 bool visible = TaskBar.GetTaskBarState().ToString().Contains(TaskBar.TaskBarState.AutoHide.ToString());
-                int headerheight = 725;
+                int preferredSize = 725;
                 tiffViewerHost = new ElementHost();
                 tiffViewerHost.Dock = System.Windows.Forms.DockStyle.Fill;
-                DisplaySize size1 = new DisplaySize(0, headerheight, int.MaxValue);
-                DisplaySize size2 = new DisplaySize(0, headerheight, int.MaxValue);
+                DisplaySize heightSize = new DisplaySize(0, preferredSize, int.MaxValue);
+                DisplaySize widthSize = new DisplaySize(0, preferredSize, int.MaxValue);
 
 
                 // Both size arguments use a preferred height of 725 and no upper limit. The actual
                 // height is set later by UpdateSize once the surrounding info pane exists.
-                base.ApplySize(size2, size1);
+                base.ApplySize(widthSize, heightSize);
 
                 tiffViewerHost.Child = tiffViewerUC;
                 tiffViewerUC.OnNextPage += new EventHandler(tiffViewerUC_OnNextPage);
@@ -401,10 +401,10 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
                 // Minimum, preferred and maximum height are all the same value, which pins the
                 // add-in to exactly the computed height.
-                DisplaySize size1 = new DisplaySize(height, height, height);
-                DisplaySize size2 = new DisplaySize(0, width, int.MaxValue);
+                DisplaySize heightSize = new DisplaySize(height, height, height);
+                DisplaySize widthSize = new DisplaySize(0, width, int.MaxValue);
 
-                base.ApplySize(size2, size1);
+                base.ApplySize(widthSize, heightSize);
             }
             catch
             {
