@@ -27,8 +27,8 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
     
     /// <summary>
     /// The ERP client add-in framework finds this add-in by the exported name. Messages go to the
-    /// host in two forms: Invoke(0, ...) sends a plain command word and Invoke(1, ...) sends an XML
-    /// document built by CreateXmlDocument, matching MessageTypeEnum.
+    /// host in the two forms of MessageTypeEnum: SingleString sends a plain command word and
+    /// XmlString an XML document built by CreateXmlDocument.
     /// </summary>
     [ControlAddInExportAttribute("Lordenex.DocumentCapture.Dynamics.Nav.UI")]
     public class CaptureUI : WinFormsControlAddInBase, IObjectControlAddInDefinition, IValueControlAddInDefinition<object>, IEventControlAddInDefinition
@@ -149,12 +149,12 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
         private void TiffViewerUC_OnRotateLeft(object sender, EventArgs e)
         {
-            this.ControlAddIn.Invoke(0, "RotateLeft");
+            this.ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, "RotateLeft");
         }
 
         private void TiffViewerUC_OnRotateRight(object sender, EventArgs e)
         {
-            this.ControlAddIn.Invoke(0, "RotateRight");
+            this.ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, "RotateRight");
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
             XmlHelper.SetNodeValue(xmldoc, xmldoc.DocumentElement, "Width", width);
 
-            ControlAddIn.Invoke(1, xmldoc.InnerXml);
+            ControlAddIn.Invoke((int)MessageTypeEnum.XmlString, xmldoc.InnerXml);
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
             XmlHelper.SetNodeValue(xmldoc, xmldoc.DocumentElement, "Text", tiffViewerUC.ZoomText);
 
-            ControlAddIn.Invoke(1, xmldoc.InnerXml);
+            ControlAddIn.Invoke((int)MessageTypeEnum.XmlString, xmldoc.InnerXml);
 
         }
 
@@ -599,7 +599,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
             XmlHelper.SetNodeValue(xmldoc, xmldoc.DocumentElement, "NewPageNo", pageNo);
 
-            ControlAddIn.Invoke(1, xmldoc.InnerXml);
+            ControlAddIn.Invoke((int)MessageTypeEnum.XmlString, xmldoc.InnerXml);
         }
 
         void tiffViewerUC_OnCurrPageNoChanged(object sender, EventArgs e)
@@ -608,38 +608,38 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
             XmlHelper.SetNodeValue(xmldoc, xmldoc.DocumentElement, "Text", tiffViewerUC.CurrPageNoText);
 
-            ControlAddIn.Invoke(1, xmldoc.InnerXml);
+            ControlAddIn.Invoke((int)MessageTypeEnum.XmlString, xmldoc.InnerXml);
         }
 
         void tiffViewerUC_OnZoomOut(object sender, EventArgs e)
         {
-            ControlAddIn.Invoke(0, "ZoomOut");
+            ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, "ZoomOut");
         }
 
         void tiffViewerUC_OnZoomIn(object sender, EventArgs e)
         {
             
-            ControlAddIn.Invoke(0, "ZoomIn"); //Use capital 'z'
+            ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, "ZoomIn"); //Use capital 'z'
         }
 
         void tiffViewerUC_OnPrevPage(object sender, EventArgs e)
         {
-            ControlAddIn.Invoke(0, "PrevPage");
+            ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, "PrevPage");
         }
 
         void tiffViewerUC_OnNextPage(object sender, EventArgs e)
         {
-            ControlAddIn.Invoke(0, "NextPage");
+            ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, "NextPage");
            
         }
         void tiffViewerUC_OnFirstPage(object sender, EventArgs e)
         {
-            ControlAddIn.Invoke(0, "FirstPage");
+            ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, "FirstPage");
 
         }
         void tiffViewerUC_OnLastPage(object sender, EventArgs e)
         {
-            ControlAddIn.Invoke(0, "LastPage");
+            ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, "LastPage");
         }
 
         /// <summary>
@@ -667,7 +667,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
                 // active when the capture ended.
                 string capturedArea = this.captureArea;
 
-                ControlAddIn.Invoke(1, xmldoc.InnerXml);
+                ControlAddIn.Invoke((int)MessageTypeEnum.XmlString, xmldoc.InnerXml);
 
                 BusinessGridView bgv = null;
                 if (capturedArea == "DOCUMENT")
@@ -838,7 +838,7 @@ namespace Lordenex.DocumentCapture.Dynamics.Nav
 
 
                         case "GetVersion":
-                            ControlAddIn.Invoke(0, Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                            ControlAddIn.Invoke((int)MessageTypeEnum.SingleString, Assembly.GetExecutingAssembly().GetName().Version.ToString());
                             break;
                     }
                 }
